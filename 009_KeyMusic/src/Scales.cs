@@ -71,7 +71,17 @@ namespace KeyMusic
         {
             Common=0,
             Sharp,
-            Flat
+            Flat,
+            // Naturals keep their one name; the others give both, e.g. "A#/Bb".
+            CombineFlatAndSharp,
+            // The names as they stand, without a choice of sharps or flats: the common ones.
+            Leave,
+            Default = Common,
+            Sharps = Sharp,
+            Flats = Flat,
+            // Keys with sharps or flats in their signature spell with sharps or flats throughout.
+            SharpMajor = Sharp,
+            FlatMajor = Flat
         };
         public static Dictionary<string, int> DictFlatNote = null;
         public static Dictionary<string, int> DictSharpNote = null;
@@ -599,6 +609,10 @@ namespace KeyMusic
                 case ENoteNames.Common: break;
                 case ENoteNames.Sharp: dictSelectedCache = DictNoteSharp; break;
                 case ENoteNames.Flat: dictSelectedCache = DictNoteFlat; break;
+                case ENoteNames.CombineFlatAndSharp:
+                    if (DictNoteCommon[ntNew.Value].Length > 1)
+                        return DictNoteSharp[ntNew.Value] + "/" + DictNoteFlat[ntNew.Value];
+                    break;
             }
 
             // The indexer throws if the value is not 1 to 12.

@@ -6,7 +6,7 @@ using ICSharpCode.SharpZipLib;
 using ICSharpCode.SharpZipLib.Zip;
 using ICSharpCode.SharpZipLib.Zip.Compression;
 using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Core;
 
 namespace ZipHelper
@@ -119,7 +119,7 @@ namespace ZipHelper
 
                 // The shared checksum is reset per entry so earlier data does not carry over.
                 crc32.Reset();
-                crc32.Update(bytes, 0, bytes.Length);
+                crc32.Update(new ArraySegment<byte>(bytes, 0, bytes.Length));
                 zent.Crc = crc32.Value;
 
                 zostrm.PutNextEntry(zent);

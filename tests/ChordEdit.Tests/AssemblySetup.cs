@@ -1,0 +1,4 @@
+using Xunit;
+
+// WinForms under Mono wants its controls made one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
