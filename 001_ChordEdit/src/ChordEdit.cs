@@ -145,6 +145,10 @@ namespace ChordEdit
 			// Exceptions on the UI thread then propagate out of Application.Run to the catch
 			// below, instead of going to the default error dialog.
 			Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
+#if DEBUG
+			// Debug builds show the test functions: Options > Test and File > Import MusicXML.
+			IsTestingMode = true;
+#endif
 
 			try {
 				RestartRequested = false;

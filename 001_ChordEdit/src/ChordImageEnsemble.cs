@@ -37,7 +37,7 @@ namespace ChordEdit
 			{
 				string sNoteName = n.Name();
 				AllNotes.Add(sNoteName);
-				n.Transpose();
+				n.Transpose(1);
 			} while (!n.IsKeyNote(EKeyNote.A));
 		}
 

@@ -223,7 +223,7 @@ namespace ChordEdit
 			return strDeviceName;
 		}
 
-		void IDisposable.Dispose()
+		public void Dispose()
 		{
 			try
 			{

@@ -132,7 +132,7 @@ namespace ChordEdit {
       String program86 = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86);
       String program64 = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
       String executable = Configurator.ExecutingAssemblyPath;
-      return String.Compare(program64, 0, executable, 0, program86.Length, StringComparison.CurrentCultureIgnoreCase) == 0
+      return String.Compare(program86, 0, executable, 0, program86.Length, StringComparison.CurrentCultureIgnoreCase) == 0
         || String.Compare(program64, 0, executable, 0, program64.Length, StringComparison.CurrentCultureIgnoreCase) == 0;
     }
 
@@ -418,7 +418,7 @@ namespace ChordEdit {
     /// </summary>
     public bool VerifyChordType(string sChord, string sRoot = null) {
       if (sRoot == null) {
-        sRoot = Scales.NoteName(EKeyNoteAll.NatC); // Just put in something innocuous to keep the parser happy
+        sRoot = Scales.NoteName(EKeyNoteAll.C); // Just put in something innocuous to keep the parser happy
       }
 
       ChordParser config = this.GetCurrentChordParser();

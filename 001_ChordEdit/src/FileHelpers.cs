@@ -1,44 +1,19 @@
 using System;
 
+using ZenraTra.General;
+
 namespace ChordEdit
 {
   public static class FileHelpers
   {
-    public static DateTime DateVoid { get { return dtVoid; } }
+    public static DateTime DateVoid { get { return FileUtilities.DateVoid; } }
 
     /// <summary>
-    /// Returns the later of creation and last-write time, using whichever one is set if the other
-    /// is void. Returns DateVoid if the file is missing or cannot be read.
+    /// Same as FileUtilities.MostRecentModification, which ZenraTra parts use too.
     /// </summary>
     public static DateTime MostRecentFileChange(string sfn)
     {
-      if(!System.IO.File.Exists(sfn))
-      {
-        return DateVoid;
-      }
-      DateTime dt = DateVoid;
-      try
-      {
-        System.IO.FileInfo fi = new System.IO.FileInfo(sfn);
-        if (fi.LastWriteTime == DateVoid)
-        {
-          dt = fi.CreationTime;
-        }
-        else if (fi.CreationTime == DateVoid)
-        {
-          dt = fi.LastWriteTime;
-        }
-        else if (fi.CreationTime < fi.LastWriteTime)
-        {
-          dt = fi.LastWriteTime;
-        }
-        else
-        {
-          dt = fi.CreationTime;
-        }
-      }
-      catch { }
-      return dt;
+      return FileUtilities.MostRecentModification(sfn);
     }
 
     public static void SetFileTime(string sfnSet, string sfnOther = null)
@@ -74,11 +49,6 @@ namespace ChordEdit
       }
       catch { }
     }
-
-    /// <summary>
-    /// Zero ticks marks "no time"; every DateVoid comparison relies on this exact value.
-    /// </summary>
-    private static DateTime dtVoid = new DateTime(0);
 
   }
 }

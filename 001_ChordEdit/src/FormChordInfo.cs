@@ -153,7 +153,7 @@ namespace ChordEdit
          ChordStatistics stats;
          // When quality can't be established, only the quality text is shown instead of the full
          // statistics explanation.
-         if (Chord.EstablishQuality( out stats, doTransform: true ))
+         if (Chord.EstablishQuality( out stats, bTrace: true ))
          {
             sbExplain.Append(stats.Explain());
          }
@@ -167,7 +167,7 @@ namespace ChordEdit
 
          // The database explanation appears only when a caller assigned Database and advanced
          // features are enabled.
-         if ((Database != null) && (CurrentConfiguration.AllowAdvancedFeatures))
+         if ((Database != null) && (ChordEdit.CurrentConfiguration.AllowAdvancedFeatures))
          {
             sbExplain.AppendFormat("\r\n\r\n{0}", Database.Explain());
          }

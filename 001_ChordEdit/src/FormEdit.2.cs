@@ -10,7 +10,6 @@ using ZenraTra.Forms;
 using ZenraTra.MT;
 using ZenraTra.General;
 using FrettedInstrument;
-using ChordLibrary;
 using KeyMusic;
 using ICSharpCode.SharpZipLib.Zip;
 
@@ -625,13 +624,13 @@ namespace ChordEdit
 		// Fg color
 		private void mnuEditColorFg_Click(object sender, EventArgs e)
 		{
-			HandleColor(bForeGround:true);
+			HandleColor(bForeground:true);
 		}
 
 		// Bg color
 		private void mnuEditColorBg_Click(object sender, EventArgs e)
 		{
-			HandleColor(bForeGround:false);
+			HandleColor(bForeground:false);
 		}
 
 		// Retry decorating the lyric box
@@ -649,13 +648,13 @@ namespace ChordEdit
 		// Font bigger
 		private void menuEditFontLarger_Click(object sender, EventArgs e)
 		{
-			HandleLyricsFontChange(bUp:true);	
+			HandleLyricsFontChange(bLarger:true);	
 		}
 
 		// Font smaller
 		private void menuEditFontSmaller_Click(object sender, EventArgs e)
 		{
-			HandleLyricsFontChange(bUp:false);
+			HandleLyricsFontChange(bLarger:false);
 		}
 
         // Start find

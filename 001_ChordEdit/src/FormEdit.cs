@@ -789,7 +789,7 @@ public partial class FormEdit : Form
 	
 	void OpenMusicXML()
 	{
-		dlgOpen.Filter = "Music XML (*.musicxml)|(*.musicxml)";
+		dlgOpen.Filter = "Music XML (*.musicxml)|*.musicxml";
 		dlgOpen.Title = "Import MusicXML File";
 		dlgOpen.FileName = "*.musicxml";
 		if (dlgOpen.ShowDialog(this) == DialogResult.OK)

@@ -343,7 +343,7 @@ namespace ChordEdit
         {
             if (Directory.Exists(sPath))
                 return true;
-            if (this.YesNoQuestion("Output generation folder does not exist.  Create it?", "Create Temporary Folder"))
+            if (YesNoQuestion("Output generation folder does not exist.  Create it?", "Create Temporary Folder"))
                 Directory.CreateDirectory(sPath);
             return Directory.Exists(sPath);
         }

@@ -611,7 +611,7 @@ namespace ChordEdit
       Scales.NoteName(EKeyNoteAll.F),
       Scales.NoteName(EKeyNoteAll.Gb),
       Scales.NoteName(EKeyNoteAll.G),
-      Scales.NoteName(EKeyNoteAll.C1),
+      Scales.NoteName(EKeyNoteAll.C),
       Scales.NoteName(EKeyNoteAll.As),
       Scales.NoteName(EKeyNoteAll.Cs),
       Scales.NoteName(EKeyNoteAll.Ds),

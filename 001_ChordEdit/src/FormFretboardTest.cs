@@ -299,7 +299,7 @@ namespace ChordEdit
 
         void HandleTestAdapter()
         {
-            Instrument inst = CurrentConfiguration.CurrentInstrument;
+            Instrument inst = ChordEdit.CurrentConfiguration.CurrentInstrument;
             FrettedChordAdapter fca = new FrettedChordAdapter(inst, fb1);
 
             // This reads the chord and writes it back to the same control.

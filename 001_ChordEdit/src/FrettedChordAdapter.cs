@@ -87,7 +87,7 @@ namespace ChordEdit {
         public void SetChord(FrettedInstrument.FrettedChord gchd, string sTitle = null) {
             ClearChord(); // So don't need to worry about setting strings not on the fretboard
 
-            fb.Chromatic = eChromatic;
+            fb.Chromatic = (Fretboarder.EChromatic)eChromatic;
             for (int iString = 0; iString < currentInstrument.StringCount; iString++) {
                 int iFret = gchd.FretOnString(iString);
 

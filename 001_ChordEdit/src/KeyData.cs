@@ -18,11 +18,11 @@ namespace ChordEdit
             switch (ek)
             {
                 // These keys skip the lookup and end up Special, named from the enum.
-                case ENoteKey.C8_va: // C8 may be not existing in dictionary
-                case ENoteKey.C8_vb: // C8 may be not existing in dictionary
+                case ENoteKey.Unknown: // no pitch, so no key info
+                case ENoteKey.Roman: // no pitch, so no key info
                     break; // do nothing, no key name
                 default:
-                    Note n = new Note(ek);
+                    Note n = new Note((int)ek);
                     Info = Scales.DictKeyInfoRoot[n.Value];
                     break;
             }

@@ -360,7 +360,7 @@ namespace ChordEdit
 
             if (ENoteKey.Roman != Key)
             {
-                Note notWork = new KeyMusic.Note(Key);
+                Note notWork = new KeyMusic.Note((int)Key);
                 notWork.Transpose(iShift);
                 KeyInfo kinfo = Scales.DictKeyInfoRoot[(int)Key];
                 string sBeg = kinfo.NoteName(notWork);

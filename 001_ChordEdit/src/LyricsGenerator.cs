@@ -432,7 +432,7 @@ namespace ChordEdit
                break;
             case EParsedGroup.Chord:
                bool bChordIsFrame = (FramesUsage == EFramesUsage.Always) ||
-                  (((FramesUsage == EFramesUsage.UseTag) && bDeclaredFramesActive));
+                  (((FramesUsage == EFramesUsage.Declared) && bDeclaredFramesActive));
                pgrp.Transpose(this);
                if (!bChordIsFrame)
                   pgrp.ResetFrame();

@@ -115,6 +115,10 @@ namespace ChordEdit
             }
 
             sbHdr.AppendFormat(@"[updated:{0}]" + "\r\n", DateTime.Now);
+            if (!string.IsNullOrEmpty(Title()))
+            {
+                sbHdr.AppendFormat(@"[title:{0}]" + "\r\n", Title());
+            }
             string sComposer = Composer();
             if (!string.IsNullOrEmpty(sComposer))
             {
@@ -155,20 +159,17 @@ namespace ChordEdit
                             bool bConsecutive = false, bEndConsecutive = false, bElisionFollows = false;
                             switch (lyric.Syllabic)
                             {
-                                case Syllabic.Beginning:
+                                case Syllabic.End:
+                                case Syllabic.Single:
                                     bConsecutive = true;
                                     bEndConsecutive = true;
                                     break;
-                                case Syllabic.End:
+                                case Syllabic.Beginning:
                                     bElisionFollows = true;
                                     bEndConsecutive = false;
                                     break;
                                 case Syllabic.Middle:
                                     bElisionFollows = true;
-                                    bConsecutive = true;
-                                    bEndConsecutive = true;
-                                    break;
-                                case Syllabic.Single:
                                     break;
                             }
                             ResultString.Append(lyric.Text);

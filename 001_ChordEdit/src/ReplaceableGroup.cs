@@ -7,7 +7,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using ZenraTra.General;
 using KeyMusic;
-using GW = ZenraTra.General.GeneralWorker;
 
 namespace ChordEdit
 {

@@ -3,6 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 
 using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
+using ZenraTra.General;
 
 namespace ChordEdit
 {

@@ -7,6 +7,7 @@ using System.Threading;
 using System.IO;
 using System.Xml.Serialization;
 using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
+using ZenraTra.General;
 using FrettedInstrument;
 
 namespace ChordEdit
@@ -73,7 +74,7 @@ namespace ChordEdit
         public StatisticsArchive() 
         {
             ArchiveDate = DateTime.Now;
-            Instrument instr = CurrentConfiguration.CurrentInstrument;
+            Instrument instr = ChordEdit.CurrentConfiguration.CurrentInstrument;
             InstrumentGuid = instr.Identity;
             Archive = new ChordArchive();
             AssessmentTriples = FrettedInstrument.ChordStatistics.Parameters.ToList();

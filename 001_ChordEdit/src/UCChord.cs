@@ -702,7 +702,7 @@ namespace ChordEdit
         {
             // An existing matching user chord blocks the add and shows an error. Nothing is
             // changed.
-            FrettedChord gFindExisting = this.FormOwner.UserDatabase.FindChord(gchd);
+            XFrettedChord gFindExisting = this.FormOwner.UserDatabase.FindChord(gchd);
             if (gFindExisting != null)
             {
                 this.FormOwner.PostErrorMessage("A matching chord already exists in the user database.", true);
@@ -969,7 +969,7 @@ namespace ChordEdit
            
             FrettedChord gchdBare = this.adapter.GetChord();
             Chord ch = gchdBare.GetChord;
-            List<string> lSingles = ch.NoteNames();
+            List<string> lSingles = ch.NoteNames(this.eChromatic);
             List<ChordItem> liiIntwitter = new List<ChordItem>();
             List<ChordItem> liiBlocked = new List<ChordItem>();
             // Candidates are analysed only when the chord has at least three note names. With

@@ -19,6 +19,10 @@ namespace Fretboarder
          Common,
          Sharp,
          Flat,
+         /// <summary>
+         /// Leaves the note names as they are (SetNoteNames keeps the previous list).
+         /// </summary>
+         None,
       }
 
       public enum EOrientation
@@ -27,7 +31,9 @@ namespace Fretboarder
          /// Vertical swaps x and y through Rotate and reverses the string order.
          /// </summary>
          Horizontal,
-         Vertical
+         Vertical,
+         Landscape = Horizontal,
+         Portrait = Vertical
       }
 
       /// <summary>

@@ -129,7 +129,7 @@ namespace FrettedInstrument
                     AssessmentTriple atThis = Assessments[iNeq];
                     AssessmentTriple atThat = nlatOther.Assessments[iNeq];
 
-                    if (atThis.CompareTo(atThat) != 0)
+                    if (((IComparable<AssessmentTriple>)atThis).CompareTo(atThat) != 0)
                     {
                         break;
                     }

@@ -940,10 +940,10 @@ namespace FrettedInstrument
                 ntFifthRelative = null;
             }
 
-            // If the fifth is not raised we don't expect it...
+            // If the fifth is not perfect (natural) we don't expect it...
             if (ntFifthRelative != null)
             {
-                if (evtVoice != KeyMusic.ChordType.EVoiceType.Raised)
+                if (evtVoice != KeyMusic.ChordType.EVoiceType.Natural)
                 {
                     ntFifthRelative = null;
                 }
@@ -959,7 +959,7 @@ namespace FrettedInstrument
             KMNote ntWeirdFifth = null;
             // evtVoice is read here even when GetFifth returned false, so its value in that case
             // depends on what GetFifth sets before returning.
-            if (evtVoice == KeyMusic.ChordType.EVoiceType.Diminished)
+            if (evtVoice == KeyMusic.ChordType.EVoiceType.Flatted)
             {
                 // Copied so that transposing it does not move the chord's root note.
                 ntWeirdFifth = new KMNote(ntRoot);
@@ -1135,8 +1135,8 @@ namespace FrettedInstrument
             {
                 ntFifth.TransposeRelative(chrd.RootNote);
 
-                // The credit requires a perfect (Raised) fifth as the lowest note.
-                if (ntFifth == ntLowest && evtFifth == KeyMusic.ChordType.EVoiceType.Raised)
+                // The credit requires a perfect (Natural) fifth as the lowest note.
+                if (ntFifth == ntLowest && evtFifth == KeyMusic.ChordType.EVoiceType.Natural)
                 {
                     MarkQualityAssessment(EQualityAssess.CreditFifthLowest);
                 }

@@ -14,7 +14,7 @@ namespace FrettedInstrument
 		// utility predicate
 		static Predicate<int> p = f => f >= 0;
 
-		public enum ESpecial { Dead, Open, Fretted, Claimed }
+		public enum ESpecial { Dead, Open, Fretted, Claimed, NotPlayed }
 
 		public FretSet () : base ()
 		{
@@ -93,6 +93,11 @@ namespace FrettedInstrument
 						break;
 					case ESpecial.Fretted:
 						if (iFret > 0)
+							c++;
+						break;
+					case ESpecial.NotPlayed:
+						// dead or claimed: the string does not sound
+						if (iFret < 0)
 							c++;
 						break;
 				}

@@ -250,7 +250,7 @@ namespace FrettedInstrument
         public delegate void                 NotifyInstrumentUpdate(Instrument instr, ENotify entfy);
         /// <summary>
         /// Replaces the live dictionary with a new one built from dict. The old one is kept until
-        /// the end so that Added and Removed notices can be worked out against it.
+        /// the end so that AddingInstrument and RemovingInstrument notices can be worked out against it.
         /// </summary>
         public static void UpdateDictionary(InstrumentDictionary dict, NotifyInstrumentUpdate ntfy = null)
         {
@@ -271,9 +271,9 @@ namespace FrettedInstrument
                 // Always replace existing (or built-in) instruments with the ones provided.
                 dictNew.Add(kvp.Key, new Instrument(kvp.Value));
 
-                // An Added notice is raised only for keys the old dictionary lacked. A replaced
+                // An AddingInstrument notice is raised only for keys the old dictionary lacked. A replaced
                 // entry raises no notice.
-                if (!Instrument.dictInstruments.ContainsKey(kvp.Key) && (ntfy != null)) { ntfy(kvp.Value, ENotify.Added); }
+                if (!Instrument.dictInstruments.ContainsKey(kvp.Key) && (ntfy != null)) { ntfy(kvp.Value, ENotify.AddingInstrument); }
             }
 
             // Make sure we always have a default instrument.
@@ -290,7 +290,7 @@ namespace FrettedInstrument
             {
                 // Runs before built-ins are restored, so it judges only against the loaded entries
                 // plus the default.
-                if (!dictNew.ContainsKey(kvp.Key) && (ntfy != null)) { ntfy(kvp.Value, ENotify.Removed); }
+                if (!dictNew.ContainsKey(kvp.Key) && (ntfy != null)) { ntfy(kvp.Value, ENotify.RemovingInstrument); }
             }
 
             // Periodically during development, new instruments get added,
@@ -430,8 +430,8 @@ namespace FrettedInstrument
         //---------------------------------------------------------------------
         public enum ENotify
         {
-            Added,
-            Removed
+            AddingInstrument,
+            RemovingInstrument
         }
 
         //---------------------------------------------------------------------

@@ -464,7 +464,7 @@ namespace ZenraTra.Forms
 			gvn.Name = strName;
 			gvn.NodeColor = DefaultNodeColor;
 			gvn.Vertex = (IGraphVertex)vtx;
-			vtx.Node = gvn;
+			((IGraphVertex)vtx).Node = gvn;
 
 			// A negative TopLevel, or a vertex born after layout, is placed by ArrangeVertex
 			// within the current panel size and not at a layout position.
