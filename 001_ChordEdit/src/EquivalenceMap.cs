@@ -129,13 +129,14 @@ namespace ChordEdit
 
                         if (iIndex >= 0)
                         {
-                            if (iIndex + sFound.Length <= sTest.Length)
+                            if (sFound.Length > sPartExpand.Length && iIndex + sFound.Length <= sTest.Length)
                             {
                                 string sSubCompare = sTest.Substring(iIndex, sFound.Length);
 
-                                // Skip when the replacement already sits at this position. For
-                                // Left "ab" and Right "abc", "xabc" would otherwise become
-                                // "xabcc", then "xabccc", growing without end.
+                                // Skip when the longer replacement already sits at this position.
+                                // For Left "ab" and Right "abc", "xabc" would otherwise become
+                                // "xabcc", then "xabccc", growing without end. A shorter one
+                                // ("min" to "m") always applies.
                                 if (sSubCompare == sFound) continue;
                             }
 

@@ -196,8 +196,8 @@ namespace ChordEdit
                 // whether ParseChord succeeds.
                 UpdateFrame(lygen.FramesDesired);
 
-                // Chords written in a Roman key are parsed with IgnoreExtraText.
-                ChordParser.EOptions choOpt = (lygen.WrittenKey.Key == ENoteKey.Roman ? ChordParser.EOptions.IgnoreExtraText : ChordParser.EOptions.None);
+                // Chords written in a Roman key are parsed with AllowRoman.
+                ChordParser.EOptions choOpt = (lygen.WrittenKey.Key == ENoteKey.Roman ? ChordParser.EOptions.AllowRoman : ChordParser.EOptions.None);
                 ParseOK = ParseChord(choOpt);
             }
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 namespace ZenraTra.Forms
@@ -168,15 +167,8 @@ namespace ZenraTra.Forms
 						Control ctl = Controls[i];
 						if (!ctl.Visible)
 							continue;
+						// Nodes and arcs paint only their own shapes, so the bounds are clip enough.
 						g.SetClip(ctl.Bounds);
-						if (ctl.Region != null)
-						{
-							using (Region rgn = ctl.Region.Clone())
-							{
-								rgn.Translate(ctl.Left, ctl.Top);
-								g.SetClip(rgn, CombineMode.Intersect);
-							}
-						}
 						g.TranslateTransform(ctl.Left, ctl.Top);
 						InvokePaint(ctl, new PaintEventArgs(g, new Rectangle(Point.Empty, ctl.Size)));
 						g.ResetTransform();
@@ -189,15 +181,11 @@ namespace ZenraTra.Forms
 
 		private void ctxMnuSaveImage_Click(object sender, EventArgs e)
 		{
-			using (SaveFileDialog dlg = new SaveFileDialog())
-			{
-				dlg.Filter = "PNG image (*.png)|*.png|JPEG image (*.jpg)|*.jpg|Bitmap (*.bmp)|*.bmp";
-				dlg.FileName = sImagePathLast;
-				if (dlg.ShowDialog(this) != DialogResult.OK)
-					return;
-				sImagePathLast = dlg.FileName;
-				SaveImage(sImagePathLast);
-			}
+			string sPath = GraphSaver.GetGraphFileName(sImagePathLast);
+			if (sPath == null)
+				return;
+			sImagePathLast = sPath;
+			SaveImage(sPath);
 		}
 
 		protected Font fntNode = new Font("Tahoma", 8F);
@@ -207,6 +195,6 @@ namespace ZenraTra.Forms
 		private Size szNode = new Size(80, 40);
 		private Color clrNodeDefault = Color.LightSteelBlue;
 		private Color clrArcDefault = Color.MidnightBlue;
-		private string sImagePathLast = "Graph.png";
+		private string sImagePathLast = null;
 	}
 }

@@ -193,6 +193,7 @@ namespace ZenraTra.Forms
 				case ".jpeg": return ImageFormat.Jpeg;
 				case ".bmp": return ImageFormat.Bmp;
 				case ".gif": return ImageFormat.Gif;
+				case ".tiff": return ImageFormat.Tiff;
 				default: return ImageFormat.Png;
 			}
 		}

@@ -48,6 +48,25 @@ namespace ChordEdit.Tests
 		}
 
 		[Fact]
+		public void TopologicalSortLevelsEveryVertexOfACycle()
+		{
+			var vg = new VisualGraph();
+			var a = new VisualVertex(vg);
+			var b = new VisualVertex(vg);
+			var c = new VisualVertex(vg);
+			new Edge(a, b);
+			new Edge(b, a);
+			new Edge(c, a);
+
+			vg.TopologicalSort(Dgraph.ERelation.child, true);
+			Assert.True(a.TopLevel >= 0 && b.TopLevel >= 0);
+			Assert.True(c.TopLevel > a.TopLevel);
+
+			vg.TopologicalSort(Dgraph.ERelation.child, false);
+			Assert.Equal(new[] { 0, 1, 2 }, new[] { a, b, c }.Select(v => v.TopLevel).OrderBy(i => i));
+		}
+
+		[Fact]
 		public void VisualGraphIsLaidOutOnPanelAndSavedAsImage()
 		{
 			var vg = new VisualGraph();
