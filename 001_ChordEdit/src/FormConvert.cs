@@ -15,12 +15,6 @@ namespace ChordEdit
 		{
 			InitializeComponent();
 			dlgOpen.Filter = DocumentTypes.OpenAllFilter();
-			HandleActivation();
-		}
-
-		private void HandleActivation()
-		{
-			butnConvert.Enabled = lbxFiles.Items.Count > 0;
 		}
 
 		private void HandleAddFiles()
@@ -37,7 +31,6 @@ namespace ChordEdit
 					lbxFiles.Items.Add(sfn);
 				}
 			}
-			HandleActivation();
 		}
 
 		/// <summary>
@@ -73,7 +66,6 @@ namespace ChordEdit
 				lbxResults.Items.Add(sResult);
 			}
 			lbxFiles.Items.Clear();
-			HandleActivation();
 		}
 
 		private void butnAdd_Click(object sender, EventArgs e)

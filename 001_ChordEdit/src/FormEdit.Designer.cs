@@ -112,7 +112,6 @@ namespace ChordEdit
             this.toolStripSeparator11 = new System.Windows.Forms.ToolStripSeparator();
             this.mnuHelpReg = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuHelpUnReg = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripSeparator12 = new System.Windows.Forms.ToolStripSeparator();
             this.mnuHelpAbout = new System.Windows.Forms.ToolStripMenuItem();
             this.pnlFind = new System.Windows.Forms.Panel();
             this.lblFind = new System.Windows.Forms.Label();
@@ -220,21 +219,21 @@ namespace ChordEdit
             // mnuFile
             // 
             this.mnuFile.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-                this.mnuFileNew,
-                this.mnuFileOpen,
-                this.mnuFileRecent,
-                this.mnuFileRecentFolders,
-                this.toolStripSeparator1,
-                this.mnuFileSave,
-                this.mnuFileSaveAs,
-                this.mnuFileStyle,
-                this.toolStripSeparator2,
-                this.menuFileImport,
-                this.toolStripSeparator3,
-                this.menuFilePageSetup,
-                this.menuFilePrint,
-                this.toolStripSeparator4,
-                this.mnuFileExit});
+            this.mnuFileNew,
+            this.mnuFileOpen,
+            this.mnuFileRecent,
+            this.mnuFileRecentFolders,
+            this.toolStripSeparator1,
+            this.mnuFileSave,
+            this.mnuFileSaveAs,
+            this.mnuFileStyle,
+            this.toolStripSeparator2,
+            this.menuFileImport,
+            this.toolStripSeparator3,
+            this.menuFilePageSetup,
+            this.menuFilePrint,
+            this.toolStripSeparator4,
+            this.mnuFileExit});
             this.mnuFile.Name = "mnuFile";
             this.mnuFile.Text = "&File";
             // 
@@ -293,7 +292,7 @@ namespace ChordEdit
             // menuFileImport
             // 
             this.menuFileImport.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-                this.menuFileImportMusicXML});
+            this.menuFileImportMusicXML});
             this.menuFileImport.Name = "menuFileImport";
             this.menuFileImport.Text = "&Import";
             // 
@@ -333,26 +332,26 @@ namespace ChordEdit
             // mnuEdit
             // 
             this.mnuEdit.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-                this.mnuEditUndo,
-                this.mnuEditRestore,
-                this.toolStripSeparator5,
-                this.mnuEditCut,
-                this.mnuEditCopy,
-                this.mnuEditPaste,
-                this.mnuEditSelectAll,
-                this.toolStripSeparator6,
-                this.mnuEditFind,
-                this.toolStripSeparator7,
-                this.mnuEditExpand,
-                this.mnuEditCleanup,
-                this.mnuEditRepair,
-                this.mnuEditTranspose,
-                this.toolStripSeparator8,
-                this.mnuEditFont,
-                this.menuEditFontLarger,
-                this.menuEditFontSmaller,
-                this.mnuEditColorFg,
-                this.mnuEditColorBg});
+            this.mnuEditUndo,
+            this.mnuEditRestore,
+            this.toolStripSeparator5,
+            this.mnuEditCut,
+            this.mnuEditCopy,
+            this.mnuEditPaste,
+            this.mnuEditSelectAll,
+            this.toolStripSeparator6,
+            this.mnuEditFind,
+            this.toolStripSeparator7,
+            this.mnuEditExpand,
+            this.mnuEditCleanup,
+            this.mnuEditRepair,
+            this.mnuEditTranspose,
+            this.toolStripSeparator8,
+            this.mnuEditFont,
+            this.menuEditFontLarger,
+            this.menuEditFontSmaller,
+            this.mnuEditColorFg,
+            this.mnuEditColorBg});
             this.mnuEdit.Name = "mnuEdit";
             this.mnuEdit.Text = "&Edit";
             // 
@@ -483,16 +482,16 @@ namespace ChordEdit
             // mnuView
             // 
             this.mnuView.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-                this.mnuViewLyrics,
-                this.mnuViewProps,
-                this.mnuViewMacros,
-                this.mnuViewPreview,
-                this.mnuViewJournal,
-                this.toolStripSeparator9,
-                this.menuViewFramesForm,
-                this.menuViewGuitarChords,
-                this.MenuViewChordHelper,
-                this.menuViewInstruments});
+            this.mnuViewLyrics,
+            this.mnuViewProps,
+            this.mnuViewMacros,
+            this.mnuViewPreview,
+            this.mnuViewJournal,
+            this.toolStripSeparator9,
+            this.menuViewFramesForm,
+            this.menuViewGuitarChords,
+            this.MenuViewChordHelper,
+            this.menuViewInstruments});
             this.mnuView.Name = "mnuView";
             this.mnuView.Text = "&View";
             // 
@@ -562,13 +561,13 @@ namespace ChordEdit
             // mnuActions
             // 
             this.mnuActions.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-                this.menuActionsBrowse,
-                this.mnuActionsEditTemplate,
-                this.mnuActionsEditCSS,
-                this.toolStripSeparator10,
-                this.mnuActionsClearPreview,
-                this.mnuActionsMultiple,
-                this.mnuActionsConvertFormats});
+            this.menuActionsBrowse,
+            this.mnuActionsEditTemplate,
+            this.mnuActionsEditCSS,
+            this.toolStripSeparator10,
+            this.mnuActionsClearPreview,
+            this.mnuActionsMultiple,
+            this.mnuActionsConvertFormats});
             this.mnuActions.Name = "mnuActions";
             this.mnuActions.Text = "&Actions";
             this.mnuActions.DropDownOpening += new System.EventHandler(this.mnuActions_DropDownOpening);
@@ -576,11 +575,11 @@ namespace ChordEdit
             // menuActionsBrowse
             // 
             this.menuActionsBrowse.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-                this.menuActionsBrowseDefault,
-                this.menuActionsBrowseChrome,
-                this.menuActionsBrowseFF,
-                this.menuActionsBrowseIE,
-                this.menuActionsBrowseEdge});
+            this.menuActionsBrowseDefault,
+            this.menuActionsBrowseChrome,
+            this.menuActionsBrowseFF,
+            this.menuActionsBrowseIE,
+            this.menuActionsBrowseEdge});
             this.menuActionsBrowse.Name = "menuActionsBrowse";
             this.menuActionsBrowse.Text = "&Browse Preview";
             // 
@@ -651,19 +650,19 @@ namespace ChordEdit
             // mnuOptions
             // 
             this.mnuOptions.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-                this.mnuOptionsFrames,
-                this.mnuOptionsFileFormat,
-                this.menuOptionsEquiv,
-                this.menuOptionsTestFunction});
+            this.mnuOptionsFrames,
+            this.mnuOptionsFileFormat,
+            this.menuOptionsEquiv,
+            this.menuOptionsTestFunction});
             this.mnuOptions.Name = "mnuOptions";
             this.mnuOptions.Text = "&Options";
             // 
             // mnuOptionsFrames
             // 
             this.mnuOptionsFrames.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-                this.mnuOptionsFramesDeclared,
-                this.mnuOptionsFramesAlways,
-                this.mnuOptionsFramesNever});
+            this.mnuOptionsFramesDeclared,
+            this.mnuOptionsFramesAlways,
+            this.mnuOptionsFramesNever});
             this.mnuOptionsFrames.Name = "mnuOptionsFrames";
             this.mnuOptionsFrames.Text = "&Frames";
             // 
@@ -688,8 +687,8 @@ namespace ChordEdit
             // mnuOptionsFileFormat
             // 
             this.mnuOptionsFileFormat.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-                this.mnuOptionsFileFormatText,
-                this.mnuOptionsFileFormatXML});
+            this.mnuOptionsFileFormatText,
+            this.mnuOptionsFileFormatXML});
             this.mnuOptionsFileFormat.Name = "mnuOptionsFileFormat";
             this.mnuOptionsFileFormat.Text = "Default File F&ormat";
             // 
@@ -714,10 +713,10 @@ namespace ChordEdit
             // menuOptionsTestFunction
             // 
             this.menuOptionsTestFunction.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-                this.menuOptionsTestGenChords,
-                this.menuOptionsTestFretboarder,
-                this.menuOptionsTestFretboardColors,
-                this.menuOptionsTestMusicXML});
+            this.menuOptionsTestGenChords,
+            this.menuOptionsTestFretboarder,
+            this.menuOptionsTestFretboardColors,
+            this.menuOptionsTestMusicXML});
             this.menuOptionsTestFunction.Name = "menuOptionsTestFunction";
             this.menuOptionsTestFunction.Text = "&Test";
             // 
@@ -748,13 +747,12 @@ namespace ChordEdit
             // mnuHelp
             // 
             this.mnuHelp.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-                this.mnuHelpGuide,
-                this.mnuHelpExamples,
-                this.toolStripSeparator11,
-                this.mnuHelpReg,
-                this.mnuHelpUnReg,
-                this.toolStripSeparator12,
-                this.mnuHelpAbout});
+            this.mnuHelpGuide,
+            this.mnuHelpExamples,
+            this.toolStripSeparator11,
+            this.mnuHelpReg,
+            this.mnuHelpUnReg,
+            this.mnuHelpAbout});
             this.mnuHelp.Name = "mnuHelp";
             this.mnuHelp.Text = "&Help";
             // 
@@ -786,10 +784,6 @@ namespace ChordEdit
             this.mnuHelpUnReg.Text = "&Unregister File Types";
             this.mnuHelpUnReg.Click += new System.EventHandler(this.mnuHelpUnReg_Click);
             // 
-            // toolStripSeparator12
-            // 
-            this.toolStripSeparator12.Name = "toolStripSeparator12";
-            // 
             // mnuHelpAbout
             // 
             this.mnuHelpAbout.Name = "mnuHelpAbout";
@@ -810,6 +804,7 @@ namespace ChordEdit
             this.pnlFind.Name = "pnlFind";
             this.pnlFind.Size = new System.Drawing.Size(800, 34);
             this.pnlFind.TabIndex = 1;
+            this.pnlFind.Visible = false;
             // 
             // lblFind
             // 
@@ -909,6 +904,9 @@ namespace ChordEdit
             // 
             this.tbxLyrics.AcceptsReturn = true;
             this.tbxLyrics.AcceptsTab = true;
+            // Mono's TextBox shows its own edit menu instead of ContextMenuStrip unless ContextMenu
+            // is assigned, even to null.
+            this.tbxLyrics.ContextMenu = null;
             this.tbxLyrics.ContextMenuStrip = this.ctxmnuLyrics;
             this.tbxLyrics.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tbxLyrics.Font = new System.Drawing.Font("Courier New", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -1519,7 +1517,7 @@ namespace ChordEdit
             this.KeyPreview = true;
             this.MainMenuStrip = this.menuStrip1;
             this.Name = "FormEdit";
-            this.StartPosition = System.Windows.Forms.FormStartPosition.WindowsDefaultBounds;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.WindowsDefaultLocation;
             this.Text = "ChordEdit";
             this.Activated += new System.EventHandler(this.FormEdit_Activated);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormEdit_FormClosing);
@@ -1638,7 +1636,6 @@ namespace ChordEdit
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator11;
         private System.Windows.Forms.ToolStripMenuItem mnuHelpReg;
         private System.Windows.Forms.ToolStripMenuItem mnuHelpUnReg;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator12;
         private System.Windows.Forms.ToolStripMenuItem mnuHelpAbout;
         private System.Windows.Forms.Panel pnlFind;
         private System.Windows.Forms.Label lblFind;

@@ -367,6 +367,8 @@ public partial class FormEdit : Form
 	    // closes before the timer starts or a file is opened.
 	    if (! VerifyEULA())
 		{
+		    // A disabled form ignores Close under Mono.
+		    this.Enabled = true;
 		    this.Close();
 		    return;
 		}

@@ -32,10 +32,11 @@ namespace ChordEdit.Tests
 			{
 				XMLConfig.ConfigurationPath = TempDir();
 				ChordEdit.SetConfiguration(Configurator.Load());
-				// As at start-up, the frames are loaded, making the instrument's folders.
-				ChordEdit.CurrentConfiguration.ReloadFramesDictionary();
 			}
-			return ChordEdit.CurrentConfiguration;
+			Configurator cfg = ChordEdit.CurrentConfiguration;
+			// No default frames stand beside the test assembly to fill a new frames folder.
+			Directory.CreateDirectory(cfg.GetFramesSubFolderName());
+			return cfg;
 		}
 
 		static T Find<T>(Form form, string sName) where T : Control
@@ -65,7 +66,6 @@ namespace ChordEdit.Tests
 				form.Show();
 				Find<ListBox>(form, "lbxFiles").Items.Add(sfn);
 				Click(form, "butnConvert");
-				Console.WriteLine(string.Join("\n", Find<ListBox>(form, "lbxResults").Items.Cast<string>()));
 				Assert.StartsWith("<?xml", File.ReadAllText(sfnXml));
 				File.Delete(sfn);
 				Find<ListBox>(form, "lbxFiles").Items.Add(sfnXml);
