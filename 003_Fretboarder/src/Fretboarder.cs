@@ -2249,6 +2249,12 @@ namespace Fretboarder
          float width = -1;
          float height = -1;
 
+         // small control area - set a floor; it comes before the fit, so an empty area (a control
+         // not laid out yet) cannot keep the loop below from ending
+         if(fHeightNeck < 50)
+            fHeightNeck = 50;
+         if(fWidthNeck < 50)
+            fWidthNeck = 50;
          // shrink the fill until the neck height fits in 90% of the control height
          while(true)
          {
@@ -2262,10 +2268,6 @@ namespace Fretboarder
                break;
             fFillPct *= 0.9f;
          }
-         if(fHeightNeck < 50)     // small control area - set a floor
-            fHeightNeck = 50;
-         if(fWidthNeck < 50)
-            fWidthNeck = 50;
          float fLeft = (fWidthNeck - width) / 2;
          float fTop = (fHeightNeck / 2) - (height / 2);
 
