@@ -32,7 +32,6 @@ namespace ChordEdit
 			this.colMin = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.colMax = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.lblStatus = new System.Windows.Forms.Label();
-			this.butnDefaults = new System.Windows.Forms.Button();
 			this.butnOK = new System.Windows.Forms.Button();
 			this.butnCancel = new System.Windows.Forms.Button();
 			((System.ComponentModel.ISupportInitialize)(this.dgvParams)).BeginInit();
@@ -114,17 +113,6 @@ namespace ChordEdit
 			this.lblStatus.Size = new System.Drawing.Size(300, 20);
 			this.lblStatus.TabIndex = 4;
 			// 
-			// butnDefaults
-			// 
-			this.butnDefaults.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-			this.butnDefaults.Location = new System.Drawing.Point(12, 452);
-			this.butnDefaults.Name = "butnDefaults";
-			this.butnDefaults.Size = new System.Drawing.Size(100, 30);
-			this.butnDefaults.TabIndex = 3;
-			this.butnDefaults.Text = "Defaults";
-			this.butnDefaults.UseVisualStyleBackColor = true;
-			this.butnDefaults.Click += new System.EventHandler(this.butnDefaults_Click);
-			// 
 			// butnOK
 			// 
 			this.butnOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
@@ -156,7 +144,6 @@ namespace ChordEdit
 			this.ClientSize = new System.Drawing.Size(624, 494);
 			this.Controls.Add(this.butnCancel);
 			this.Controls.Add(this.butnOK);
-			this.Controls.Add(this.butnDefaults);
 			this.Controls.Add(this.lblStatus);
 			this.Controls.Add(this.dgvParams);
 			this.Controls.Add(this.cbxGroup);
@@ -181,7 +168,6 @@ namespace ChordEdit
 		private System.Windows.Forms.DataGridViewTextBoxColumn colMin;
 		private System.Windows.Forms.DataGridViewTextBoxColumn colMax;
 		private System.Windows.Forms.Label lblStatus;
-		private System.Windows.Forms.Button butnDefaults;
 		private System.Windows.Forms.Button butnOK;
 		private System.Windows.Forms.Button butnCancel;
 	}

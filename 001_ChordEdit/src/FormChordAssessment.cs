@@ -131,19 +131,6 @@ namespace ChordEdit
 			}
 		}
 
-		private void butnDefaults_Click(object sender, EventArgs e)
-		{
-			foreach (AssessmentTriple at in Edited.Assessments)
-			{
-				AssessParameter apDefault = AssessParameter.GetDefault(at.Assess);
-				if (apDefault != null)
-				{
-					at.Current = apDefault.Current;
-				}
-			}
-			LoadGrid();
-		}
-
 		private void butnOK_Click(object sender, EventArgs e)
 		{
 			HandleOK();

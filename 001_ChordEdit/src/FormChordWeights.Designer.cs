@@ -25,7 +25,6 @@ namespace ChordEdit
 		private void InitializeComponent()
 		{
 			this.pgWeights = new System.Windows.Forms.PropertyGrid();
-			this.butnDefaults = new System.Windows.Forms.Button();
 			this.butnOK = new System.Windows.Forms.Button();
 			this.butnCancel = new System.Windows.Forms.Button();
 			this.SuspendLayout();
@@ -42,17 +41,6 @@ namespace ChordEdit
 			this.pgWeights.Size = new System.Drawing.Size(400, 260);
 			this.pgWeights.TabIndex = 0;
 			this.pgWeights.ToolbarVisible = false;
-			// 
-			// butnDefaults
-			// 
-			this.butnDefaults.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-			this.butnDefaults.Location = new System.Drawing.Point(12, 284);
-			this.butnDefaults.Name = "butnDefaults";
-			this.butnDefaults.Size = new System.Drawing.Size(87, 30);
-			this.butnDefaults.TabIndex = 1;
-			this.butnDefaults.Text = "Defaults";
-			this.butnDefaults.UseVisualStyleBackColor = true;
-			this.butnDefaults.Click += new System.EventHandler(this.butnDefaults_Click);
 			// 
 			// butnOK
 			// 
@@ -85,7 +73,6 @@ namespace ChordEdit
 			this.ClientSize = new System.Drawing.Size(424, 326);
 			this.Controls.Add(this.butnCancel);
 			this.Controls.Add(this.butnOK);
-			this.Controls.Add(this.butnDefaults);
 			this.Controls.Add(this.pgWeights);
 			this.MinimizeBox = false;
 			this.Name = "FormChordWeights";
@@ -98,7 +85,6 @@ namespace ChordEdit
 		#endregion
 
 		private System.Windows.Forms.PropertyGrid pgWeights;
-		private System.Windows.Forms.Button butnDefaults;
 		private System.Windows.Forms.Button butnOK;
 		private System.Windows.Forms.Button butnCancel;
 	}

@@ -36,12 +36,6 @@ namespace ChordEdit
 			};
 		}
 
-		private void butnDefaults_Click(object sender, EventArgs e)
-		{
-			Weights = new ChordAnalyzer.ScoringWeights();
-			pgWeights.SelectedObject = Weights;
-		}
-
 		private void butnOK_Click(object sender, EventArgs e)
 		{
 			Config.ChordScoringWeights = Weights;

@@ -26,7 +26,6 @@ namespace ChordEdit
 		{
 			this.tbxParser = new System.Windows.Forms.TextBox();
 			this.lblStatus = new System.Windows.Forms.Label();
-			this.butnDefault = new System.Windows.Forms.Button();
 			this.butnOK = new System.Windows.Forms.Button();
 			this.butnCancel = new System.Windows.Forms.Button();
 			this.SuspendLayout();
@@ -56,17 +55,6 @@ namespace ChordEdit
 			this.lblStatus.Name = "lblStatus";
 			this.lblStatus.Size = new System.Drawing.Size(560, 20);
 			this.lblStatus.TabIndex = 1;
-			// 
-			// butnDefault
-			// 
-			this.butnDefault.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-			this.butnDefault.Location = new System.Drawing.Point(12, 424);
-			this.butnDefault.Name = "butnDefault";
-			this.butnDefault.Size = new System.Drawing.Size(100, 30);
-			this.butnDefault.TabIndex = 2;
-			this.butnDefault.Text = "Built-in";
-			this.butnDefault.UseVisualStyleBackColor = true;
-			this.butnDefault.Click += new System.EventHandler(this.butnDefault_Click);
 			// 
 			// butnOK
 			// 
@@ -98,7 +86,6 @@ namespace ChordEdit
 			this.ClientSize = new System.Drawing.Size(584, 466);
 			this.Controls.Add(this.butnCancel);
 			this.Controls.Add(this.butnOK);
-			this.Controls.Add(this.butnDefault);
 			this.Controls.Add(this.lblStatus);
 			this.Controls.Add(this.tbxParser);
 			this.MinimizeBox = false;
@@ -114,7 +101,6 @@ namespace ChordEdit
 
 		private System.Windows.Forms.TextBox tbxParser;
 		private System.Windows.Forms.Label lblStatus;
-		private System.Windows.Forms.Button butnDefault;
 		private System.Windows.Forms.Button butnOK;
 		private System.Windows.Forms.Button butnCancel;
 	}

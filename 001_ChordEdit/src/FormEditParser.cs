@@ -59,11 +59,5 @@ namespace ChordEdit
 		{
 			HandleOK();
 		}
-
-		private void butnDefault_Click(object sender, EventArgs e)
-		{
-			tbxParser.Text = ChordParser.DefaultParseTreeAsString();
-			lblStatus.Text = string.Empty;
-		}
 	}
 }
