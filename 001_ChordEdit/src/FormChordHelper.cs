@@ -691,6 +691,10 @@ namespace ChordEdit
             // Get config
             this.bShowScores = ((UtilitySerializer)ChordEdit.CurrentConfiguration).Options.GetBoolean("bShowScores", this);
             this.menuOptionsShowScores.Checked = this.bShowScores;
+
+            // Mono draws no label text unless the box is taller than the font (Windows clips it), and
+            // font scaling can leave the notes box too short.
+            this.SplitUpper.SplitterDistance += Math.Max(0, this.lblNotes.Font.Height + 1 - this.lblNotes.Height);
         }
 
         /// <summary>

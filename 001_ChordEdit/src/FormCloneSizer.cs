@@ -403,7 +403,8 @@ namespace ChordEdit {
             // The preview is rendered by putting the chord on the system clipboard and reading it
             // back, so each refresh replaces whatever the clipboard held. This relies on the call
             // above having placed an image there.
-            using(Image img = Clipboard.GetImage()) {
+            // Mono's clipboard gives no image back to the process that set it: draw it instead.
+            using(Image img = Clipboard.GetImage() ?? fbSource.GetImage()) {
                 SizeF szfMax = GetImageMaxSize();
                 SizeF szfRef = new SizeF(img.Size);
                 Size szScaled = GetScaledImageSize(szfMax, szfRef);

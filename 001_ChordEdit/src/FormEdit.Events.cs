@@ -437,8 +437,8 @@ namespace ChordEdit
     /// <param name="ea"></param>
     private void PerformEditAction( EEditAction ea, ToolStripMenuItem tsmnui = null )
     {
-      // With no active form nothing happens, not even Restore.
-      Form frmActive = Form.ActiveForm;
+      // Mono without a window manager never sets Form.ActiveForm, so null counts as this form.
+      Form frmActive = Form.ActiveForm ?? this;
       if( frmActive == null )
         return;
       if( ea == EEditAction.Restore )

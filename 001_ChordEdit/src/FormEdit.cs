@@ -252,8 +252,9 @@ public partial class FormEdit : Form
 	void HandleEditActivation ()
 	{
 		// Edit commands and the position label only apply while this form is active and the lyrics
-		// box has focus.
-		bool bEnable = object.ReferenceEquals (Form.ActiveForm, this) && object.ReferenceEquals (Form.ActiveForm.ActiveControl, tbxLyrics);
+		// box has focus. Mono without a window manager never sets Form.ActiveForm, so null counts as this form.
+		Form frmActive = Form.ActiveForm ?? this;
+		bool bEnable = object.ReferenceEquals (frmActive, this) && object.ReferenceEquals (frmActive.ActiveControl, tbxLyrics);
 		this.HandleEditActivation (bEnable);
 	}
 	

@@ -307,7 +307,8 @@ namespace ChordEdit
                 try
                 {
                     this.SelectTabIfNecessary(tbpgLyrics);
-                    this.webBrowser1.Url = null;
+                    // Mono's WebBrowser throws on Url = null; a blank page empties it on both.
+                    this.webBrowser1.Navigate("about:blank");
                     if (Directory.Exists(tbxPreview.Text))
                     {
                         FileUtilities.DeleteDirectory(tbxPreview.Text);

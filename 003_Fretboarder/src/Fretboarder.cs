@@ -2085,13 +2085,12 @@ namespace Fretboarder
             return;
 
          // Clipboard.SetImage needs an STA thread and otherwise throws ThreadStateException.
-         using(Bitmap bmp = CreateGraphImage(this.BackColor))
-         {
-            if(bTransparentBackground)
-               bmp.MakeTransparent(this.BackColor);
+         // Not disposed: Mono's clipboard keeps the bitmap itself and reads it when asked.
+         Bitmap bmp = CreateGraphImage(this.BackColor);
+         if(bTransparentBackground)
+            bmp.MakeTransparent(this.BackColor);
 
-            Clipboard.SetImage(bmp);
-         }
+         Clipboard.SetImage(bmp);
       }
       /// <summary>
       /// Get an image from the currently painted graphics.

@@ -1,9 +1,10 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
-using System.Resources;
 using System.Windows.Forms;
+using FrettedInstrument;
 using Xunit;
 using ZenraTra.Forms;
 using FB = Fretboarder.Fretboarder;
@@ -70,16 +71,28 @@ namespace ChordEdit.Tests
 			Assert.StartsWith(@"{\rtf", sRtf);
 		}
 
-		// The designers of FormFrames, FormFramesInventory and UCChord read these; a missing
-		// .resources throws MissingManifestResourceException when the form is created.
+		// Issue 5: the designers of FormFrames, FormFramesInventory and UCChord read their .resources;
+		// a missing one throws MissingManifestResourceException when the program creates the form.
 		[Fact]
-		public void FormDesignerResourcesAreEmbedded()
+		public void FramesFormsAndChordTabsAreCreatedWithoutMissingResources()
 		{
-			Assembly asm = typeof(FB).Assembly;
-			Assert.IsType<Icon>(new ResourceManager("ChordEdit.FormFrames", asm).GetObject("$this.Icon"));
-			Assert.IsType<Bitmap>(new ResourceManager("ChordEdit.FormFrames", asm).GetObject("tsbutnCase.Image"));
-			Assert.IsType<Bitmap>(new ResourceManager("ChordEdit.FormFramesInventory", asm).GetObject("tsbutnExit.Image"));
-			Assert.IsType<Bitmap>(new ResourceManager("ChordEdit.UCChord", asm).GetObject("tsbutnPlayChord.Image"));
+			using (var session = new MainWindowSession())
+			{
+				session.Answer = f => f is FormFrames || f is FormFramesInventory || f is FormBrowseChords;
+				session.Start();
+				session.Click("menuViewFramesForm");
+				FormFrames frmFrames = Application.OpenForms.OfType<FormFrames>().Single();
+				frmFrames.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(mnu => mnu.DropDownItems.OfType<ToolStripItem>())
+					.Single(mnu => mnu.Name == "menuOptionsInventory").PerformClick();
+				// An empty master library, so the browser does not offer to build one and close.
+				new XChordDatabase().Save(FormBrowseChords.LibraryFileName(true));
+				session.Click("menuViewGuitarChords");
+				FormBrowseChords frmBrowse = Application.OpenForms.OfType<FormBrowseChords>().Single();
+				Assert.IsType<UCChord>(frmBrowse.Controls.Find("CreateFind", true).Single());
+				Form frmInventory = Application.OpenForms.OfType<FormFramesInventory>().Single();
+				foreach (Form f in new Form[] { frmInventory, frmFrames, frmBrowse })
+					f.Close();
+			}
 		}
 	}
 }

@@ -237,5 +237,33 @@ namespace ChordEdit.Tests
 				Assert.Empty(session.Dialogs);
 			}
 		}
+
+		[Fact]
+		public void ClearPreviewDeletesThePreviewFolder()
+		{
+			using (var session = new MainWindowSession())
+			{
+				session.Start(session.WriteSong("Clear.chl", "[title:Clear]\n(G|Hello)\n"));
+				session.Control<TabControl>("tabEdit").SelectedTab = session.Control<TabPage>("tbpgPreview");
+				session.Pump(300);
+				Assert.True(File.Exists(Path.Combine(session.PreviewDir, "Clear.htm")));
+				session.Click("mnuActionsClearPreview");
+				Assert.False(Directory.Exists(session.PreviewDir));
+				Assert.Empty(session.Dialogs);
+			}
+		}
+
+		[Fact]
+		public void RestoreBringsBackTheLyricsBeforeTranspose()
+		{
+			using (var session = new MainWindowSession())
+			{
+				session.Start(session.WriteSong("Restore.chl", "[keywritten:C]\n[keyplayed:D]\n(C|Hello) (G7|world)\n"));
+				session.Click("mnuEditTranspose");
+				session.Click("mnuEditRestore");
+				Assert.Equal("(C|Hello) (G7|world)", Lines(session.Control<TextBox>("tbxLyrics").Text));
+				Assert.Empty(session.Dialogs);
+			}
+		}
 	}
 }
