@@ -730,9 +730,11 @@ public partial class FormEdit : Form
 	
 	void LoadLyricsFile (string sfn, bool bIsMusicXML = false)
 	{
-		// cFiddle brackets programmatic control changes, and the increment must stay paired with
-		// the decrement below. A parse exception between them skips the decrement.
+		// cFiddle brackets programmatic control changes; the decrement is in the finally so that
+		// a parse exception cannot leave it raised.
 		++cFiddle;
+		try
+		{
 		SetDefaultMarkers();
 		this.ParseLyricsFile (sfn, bIsMusicXML);
 		sfnLyrics = sfn;
@@ -748,7 +750,11 @@ public partial class FormEdit : Form
 		AddToFileHistory (sfn, null);
 		AddToFolderHistory (Path.GetDirectoryName (sfn), null);
 		PostJournal (new JitemFileReference ("File opened", sfn), false);
+		}
+		finally
+		{
 		--cFiddle;
+		}
 		SetLyricsFocus();
 	}
 	

@@ -137,6 +137,7 @@ namespace ChordEdit.Tests
 	public class MainWindowTests
 	{
 		private static string Lines(string s) => s.Replace("\r\n", "\n").TrimEnd('\n');
+		private static IEnumerable<Control> AllControls(Control ctl) => ctl.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
 
 		[Fact]
 		public void LicenceIsAskedAtEveryStartUntilAccepted()
@@ -263,6 +264,30 @@ namespace ChordEdit.Tests
 				session.Click("mnuEditRestore");
 				Assert.Equal("(C|Hello) (G7|world)", Lines(session.Control<TextBox>("tbxLyrics").Text));
 				Assert.Empty(session.Dialogs);
+			}
+		}
+
+		// Issue 15: a song that fails to open leaves the editor marking edits as changes.
+		[Fact]
+		public void EditAfterAFailedOpenMarksTheSongChanged()
+		{
+			using (var session = new MainWindowSession())
+			{
+				string sfn = session.WriteSong("Reopen.chl", "[title:Reopen]\n(G|Hello)\n");
+				session.Start(sfn);
+				File.WriteAllText(sfn, "[fontsize:99]\n(G|Hello)\n");
+				// The open dialog offers the current song; the user opens it again.
+				session.Answer = f =>
+				{
+					if (f.Text != "Open Lyrics File")
+						return false;
+					AllControls(f).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+					return true;
+				};
+				session.Click("mnuFileOpen");
+				Assert.Equal(new[] { "Opening Files" }, session.Dialogs);
+				session.Control<TextBox>("tbxLyrics").AppendText("(C|World)\r\n");
+				Assert.EndsWith("*", session.Form.Text);
 			}
 		}
 	}
