@@ -574,7 +574,7 @@ namespace ChordEdit
                         tabRight.Controls.Clear();
 
                         tbpgBrowseMaster = CreateTabPage(UCChord.EMode.BrowseReadOnly, "Master", "Master Library", out ucchdBrowseMaster);
-                        tbpgBrowseUser = CreateTabPage(UCChord.EMode.BrowseReadOnly, "User", "User Library", out ucchdBrowseUser);
+                        tbpgBrowseUser = CreateTabPage(UCChord.EMode.Browse, "User", "User Library", out ucchdBrowseUser);
                         tbpgCreateFind = CreateTabPage(UCChord.EMode.CreateFind, "CreateFind", "Find and Create", out ucchdCreateFind);
                         tabRight.TabPages.Add(tbpgBrowseMaster);
                         tabRight.TabPages.Add(tbpgBrowseUser);

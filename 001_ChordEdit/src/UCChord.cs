@@ -1089,6 +1089,9 @@ namespace ChordEdit
                 // The play button tooltip is extended with the output device name.
                 this.tsbutnPlayChord.ToolTipText = string.Format("{0} ({1})", sOldTip, sOutputDevice);
             }
+            // A tab first shown after its chord was chosen had no adapter to draw that chord then.
+            if (this.sChordCurrent != null)
+                this.ShowCurrentDatabaseChord();
             HandleActivation();
         }
         private void fbChord_InteractiveChangeEvent()
