@@ -82,8 +82,7 @@ namespace ChordEdit.Tests
 				session.Start();
 				session.Click("menuViewFramesForm");
 				FormFrames frmFrames = Application.OpenForms.OfType<FormFrames>().Single();
-				frmFrames.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(mnu => mnu.DropDownItems.OfType<ToolStripItem>())
-					.Single(mnu => mnu.Name == "menuOptionsInventory").PerformClick();
+				MainWindowSession.MenuItems(frmFrames.MainMenuStrip.Items).Single(mnu => mnu.Name == "menuOptionsInventory").PerformClick();
 				// An empty master library, so the browser does not offer to build one and close.
 				new XChordDatabase().Save(FormBrowseChords.LibraryFileName(true));
 				session.Click("menuViewGuitarChords");

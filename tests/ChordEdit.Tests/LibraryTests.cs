@@ -60,8 +60,7 @@ namespace ChordEdit.Tests
 				((ToolStrip)ucchdUser.Controls.Find("toolStrip", true).Single()).Items["tsbutnDelete"].PerformClick();
 				Assert.Null(frmBrowse.UserDatabase.FindChord(gchd));
 				Assert.StartsWith("No 'A' chords in user database.", ucchdUser.Controls.Find("lblInfo", true).Single().Text);
-				frmBrowse.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(mnu => mnu.DropDownItems.OfType<ToolStripItem>())
-					.Single(mnu => mnu.Name == "menuFileSaveUser").PerformClick();
+				MainWindowSession.MenuItems(frmBrowse.MainMenuStrip.Items).Single(mnu => mnu.Name == "menuFileSaveUser").PerformClick();
 				Assert.Equal(0, XChordDatabase.LoadXml(FormBrowseChords.LibraryFileName(false)).Tally());
 				frmBrowse.Close();
 				Assert.Empty(session.Dialogs);

@@ -95,7 +95,7 @@ namespace ChordEdit.Tests
 			return MenuItems(Form.MainMenuStrip.Items).Single(mnu => mnu.Name == sName);
 		}
 
-		private static IEnumerable<ToolStripMenuItem> MenuItems(ToolStripItemCollection items)
+		internal static IEnumerable<ToolStripMenuItem> MenuItems(ToolStripItemCollection items)
 		{
 			foreach (ToolStripMenuItem mnu in items.OfType<ToolStripMenuItem>())
 			{
