@@ -123,12 +123,12 @@ namespace ChordEdit
 				sbAnnounce.Append(ah.GetTally());
 				sbAnnounce.AppendFormat(" {0}", sInform);
 				MessageBox.Show(ParentForm, sbAnnounce.ToString(), "Audit Complete");
-				// The report opens only after an audit that ran but did not succeed. Process.Start
-				// opens the file with its associated program.
+				// The report opens only after an audit that ran but did not succeed, with the
+				// program the desktop associates with it.
 				if (!ah.AuditSuccessful())
 				{
 					// open the results file for the user to view
-					Process.Start(sOutputFile);
+					ZenraTra.General.BrowserLauncher.BrowseFile(ZenraTra.General.BrowserLauncher.EBrowser.Default, sOutputFile);
 				}
 			}
 			else

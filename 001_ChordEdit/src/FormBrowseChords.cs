@@ -744,7 +744,7 @@ namespace ChordEdit
                     Instrument inst = ChordEdit.CurrentConfiguration.CurrentInstrument;
                     string sFolder = ChordEdit.CurrentConfiguration.GetInstrumentFolderName(inst);
 
-                    System.Diagnostics.Process.Start(sFolder);
+                    BrowserLauncher.BrowseFile(BrowserLauncher.EBrowser.Default, sFolder);
                 }
 
                 void HandleTabIndexChanged()

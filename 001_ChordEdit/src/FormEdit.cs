@@ -525,10 +525,8 @@ public partial class FormEdit : Form
 				}
 			tw.Close();
 			tw.Dispose();
-			string sArg = string.Format ("\"{0}\"", sfnTemp);
-			// The path is quoted and started through the shell, which opens it with the associated
-			// application.
-			System.Diagnostics.Process.Start (sArg);
+			// The desktop opens the snapshot with the associated application.
+			BrowserLauncher.BrowseFile (BrowserLauncher.EBrowser.Default, sfnTemp);
             }
         catch (Exception ex)
             {sError = ex.Message;}

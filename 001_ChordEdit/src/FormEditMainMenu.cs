@@ -880,12 +880,7 @@ namespace ChordEdit
                 sHelpFile = Configurator.HelpUsersGuide;
             string sHelpDir = Configurator.HelpDirectory;
             string sHelpPath = System.IO.Path.Combine(sHelpDir, sHelpFile);
-            string sFireURL = ZenraTra.General.BrowserLauncher.UrlFromFileName(sHelpPath, sBookmark);
-            ProcessStartInfo psi = new ProcessStartInfo(sFireURL)
-            {
-                WorkingDirectory = Configurator.HelpDirectory
-            };
-            Process.Start(psi);
+            ZenraTra.General.BrowserLauncher.BrowseFile(ZenraTra.General.BrowserLauncher.EBrowser.Default, sHelpPath);
         }
 
         /// <summary>
