@@ -345,11 +345,9 @@ namespace ChordEdit {
       this.ApplyDefaultEquivalentForms();
 
       this.FileHistory.Prune();
-      // Reversed after pruning, so the order in memory is the reverse of the order in the file.
-      this.FileHistory.Reverse();
+      // Pruned only, so the order in memory is the order in the file, as saving writes it.
 
       this.FolderHistory.Prune();
-      this.FolderHistory.Reverse();
 
       // Stylesheet or template paths that no longer exist fall back to the shipped files under
       // Templates.

@@ -856,8 +856,9 @@ namespace ChordEdit
          };
         CaptureRestore( racRevert );
 
+        string sTransposed = lyricsgen.Transpose();
         cFiddle++;
-        tbxLyrics.Text = lyricsgen.Transpose();
+        tbxLyrics.Text = sTransposed;
         // The text is now in the render key, so it becomes the original key. cFiddle is raised
         // around these programmatic changes.
         cbxKeyOrig.SelectedIndex = cbxKeyRender.SelectedIndex;

@@ -285,7 +285,7 @@ namespace ChordEdit
                      chGroupOpen, sChordText, chGroupSep, sWords, chGroupClose);
                }
 
-               sbldTransposed.Append(sTransposed);
+               sbldTransposed.Append((pgrp.GroupType == EParsedGroup.Chord) ? sTransposed : sGroup);
             }
             else if (bGroupStarted)
             {
@@ -584,7 +584,7 @@ namespace ChordEdit
                   sbldGroup.Length = 0;
                   sbld = sbldHtml;
                   bStarted = false;
-                  if ((ch == chNul) || (stkLyrics.Count == 0))
+                  if (ch == chNul)
                      continue;
                }
             }
@@ -610,12 +610,9 @@ namespace ChordEdit
       /// <param name="ch"></param>
       private char GenerateMacro(Stack<char> stkLyrics, char ch)
       {
-         if ((dictMacros == null) || (dictMacros.Keys.Count == 0))
-            return ch;  // bah humbug, no conversions at all.
-
          string sTag = sbldGroup.ToString();
          string sExpansion;
-         if (!dictMacros.TryGetValue(sTag, out sExpansion))
+         if ((dictMacros == null) || !dictMacros.TryGetValue(sTag, out sExpansion))
          {
             sbldHtml.Append(chMacroStart);
             sbldHtml.Append(sTag);

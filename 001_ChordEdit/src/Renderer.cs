@@ -190,7 +190,7 @@ namespace ChordEdit
 					string sPragma = aToks[0];
 					if (StandardHelpers.StringsEqual(sPragma, LexicalHelpers.Token(EStringToken.PragmaIf))) {
 						string sProp = aToks[1];
-						bool bNewEcho = dictProps.ContainsKey(sProp);
+						bool bNewEcho = bEchoTemplate && dictProps.ContainsKey(sProp);
 						stkIfDepth.Push(bNewEcho);
 					}
 					else if (StandardHelpers.StringsEqual(sPragma, LexicalHelpers.Token(EStringToken.PragmaEndif))) {

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Xunit;
 using ZenraTra.Config;
 
@@ -30,6 +31,25 @@ namespace ChordEdit.Tests
 			}
 			finally {
 				XMLConfig.ConfigurationPath = sOld;
+			}
+		}
+
+		[Fact]
+		public void RecentFilesAndFoldersKeepTheirOrderOverARestart()
+		{
+			using (var session = new MainWindowSession())
+			{
+				string[] asFiles = new[] { "a.chl", "b.chl", "c.chl" }.Select(s => session.WriteSong(s, "(G|la)\n")).ToArray();
+				string[] asFolders = new[] { "a", "b", "c" }.Select(s => Directory.CreateDirectory(Path.Combine(session.Dir, s)).FullName).ToArray();
+				Configurator cfg = Configurator.Load();
+				cfg.FileHistory.AddRange(asFiles);
+				cfg.FolderHistory.AddRange(asFolders);
+				string sMsg;
+				Assert.True(cfg.Save(out sMsg), sMsg);
+
+				Configurator back = Configurator.Load();
+				Assert.Equal(asFiles, back.FileHistory);
+				Assert.Equal(asFolders, back.FolderHistory);
 			}
 		}
 	}

@@ -221,6 +221,45 @@ namespace ChordEdit.Tests
 		}
 
 		[Fact]
+		public void TransposeLeavesGroupsThatAreNotChordsAsTyped()
+		{
+			using (var session = new MainWindowSession())
+			{
+				session.Start(session.WriteSong("Markers.chl", "[keywritten:G]\n[keyplayed:A]\n(G|one) ($mine|hello) (breath) (beat) (measure)\n"));
+				session.Click("mnuEditTranspose");
+				Assert.Equal("(A|one) ($mine|hello) (breath) (beat) (measure)", Lines(session.Control<TextBox>("tbxLyrics").Text));
+				Assert.Empty(session.Dialogs);
+			}
+		}
+
+		[Fact]
+		public void ExpandMacrosKeepsUnknownTagsAndTheLastCharacter()
+		{
+			using (var session = new MainWindowSession())
+			{
+				session.Start();
+				TextBox tbxLyrics = session.Control<TextBox>("tbxLyrics");
+				// No macros defined: the text stays as typed.
+				tbxLyrics.Text = "100% pure %word";
+				session.Click("mnuEditExpand");
+				Assert.Equal("100% pure %word", tbxLyrics.Text);
+
+				session.Control<TabControl>("tabEdit").SelectedTab = session.Control<TabPage>("tbpgMacros");
+				session.Control<TextBox>("tbxMacName").Text = "m";
+				session.Control<TextBox>("tbxMacDef").Text = "Y";
+				session.Control<Button>("butnMacAdd").PerformClick();
+				session.Control<TabControl>("tabEdit").SelectedTab = session.Control<TabPage>("tbpgLyrics");
+				tbxLyrics.Text = "a %zz.";
+				session.Click("mnuEditExpand");
+				Assert.Equal("a %zz.", tbxLyrics.Text);
+				tbxLyrics.Text = "a %m";
+				session.Click("mnuEditExpand");
+				Assert.Equal("a Y", tbxLyrics.Text);
+				Assert.Empty(session.Dialogs);
+			}
+		}
+
+		[Fact]
 		public void PreviewTabWritesTheRenderedPageIntoThePreviewFolder()
 		{
 			using (var session = new MainWindowSession())
@@ -286,6 +325,20 @@ namespace ChordEdit.Tests
 				};
 				session.Click("mnuFileOpen");
 				Assert.Equal(new[] { "Opening Files" }, session.Dialogs);
+				session.Control<TextBox>("tbxLyrics").AppendText("(C|World)\r\n");
+				Assert.EndsWith("*", session.Form.Text);
+			}
+		}
+
+		// Issue 21: a Transpose that fails leaves the editor marking edits as changes.
+		[Fact]
+		public void EditAfterAFailedTransposeMarksTheSongChanged()
+		{
+			using (var session = new MainWindowSession())
+			{
+				session.Start(session.WriteSong("BadChord.chl", "[keywritten:C]\n[keyplayed:D]\n(C/|la)\n"));
+				session.Click("mnuEditTranspose");
+				Assert.Equal(new[] { "Macro/Transpose Expansion Error" }, session.Dialogs);
 				session.Control<TextBox>("tbxLyrics").AppendText("(C|World)\r\n");
 				Assert.EndsWith("*", session.Form.Text);
 			}
