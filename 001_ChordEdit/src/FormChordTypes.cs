@@ -183,9 +183,9 @@ namespace ChordEdit
 				if (ckbxTypeTones.GetItemChecked(n))
 				{
 					// Item n stands for value n + 1. For upper-octave items the modulo folds the
-					// value back into the lower octave, so item 14 ("IX") gives 15 % 12 = 3, the
-					// same value as item 2 ("II").
-					int nRom = (n + 1) % 12; // (zero-base it, mod %12 to return the few 13s to 1
+					// value back into 1 to 12, so item 11 (VII) keeps 12 and item 14 ("IX") gives
+					// 14 % 12 + 1 = 3, the same value as item 2 ("II").
+					int nRom = n % 12 + 1; // (zero-base it, mod %12 to return the few 13s to 1
 					rval.Add((ERoman)nRom);
 				}
 			}

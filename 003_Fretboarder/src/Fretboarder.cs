@@ -3042,8 +3042,7 @@ namespace Fretboarder
 
       /// <summary>
       /// Using the tuning of the string and its assigned fret,
-      /// present the name of the note. "X" when the string is not played,
-      /// "?" when the tuning note is not in the current note names.
+      /// present the name of the note. "X" when the string is not played.
       /// </summary>
       /// <param name="iString"></param>
       /// <returns></returns>
@@ -3059,12 +3058,9 @@ namespace Fretboarder
 
          ifret = CurrentFingers[iString].Fret;
 
-         // this is of type "KeyMusic.Note", and we need to use the "ToString" method to convert it to a letter
+         // this is of type "KeyMusic.Note"; the current list runs in note-value order (A = 1), so its value gives its name
          Note nte = currentInstrument.TuningNotes[iString - 1];      // index is zero-relative, but string number is 1 relative
-         string sLetter = nte.ToString();
-         // Looks up the tuning note's name in the current list, so a list without that spelling
-         // gives "?".
-         int iIndex = this.ListNoteNames.IndexOf(sLetter);
+         int iIndex = nte.Value - 1;
 
          // unknown note name
          if(iIndex < 0)

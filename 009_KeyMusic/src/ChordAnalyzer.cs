@@ -696,10 +696,9 @@ namespace KeyMusic
             ScoreData sd = new ScoreData();
             do
             {
-                // The loop walks the built-in ChordTypes array, not DictChordTypes. Pruning or
-                // loading types therefore does not change analysis, but Rarity relies on the Index
-                // that building the dictionary set on these same objects.
-                foreach (ChordType ctype in ChordTypes)
+                // The loop walks DictChordTypes, the types in force (built-in or loaded), and
+                // Rarity relies on the Index that building the dictionary set on them.
+                foreach (ChordType ctype in DictChordTypes.Values)
                 {
                     ChordType.EVoiceType voiceFifth;
                     Chord chFifth;
@@ -707,9 +706,9 @@ namespace KeyMusic
                     bool bFifth = ctype.GetFifth(out voiceFifth, out chFifth, out noteFifth);
                     if (!bFifth)
                     {
-                        // A type with no fifth voice is compared against a natural fifth over the
-                        // current root, and only so that such a note counts as excused extra.
-                        noteFifth = new Note(ch0.RootNote);
+                        // A type with no fifth voice is compared against a natural fifth over A, its
+                        // root in the shifted frame, and only so that such a note counts as excused extra.
+                        noteFifth = new Note(fiveA);
                         noteFifth.TransposeRelative(ERoman.V);
                     }
 

@@ -168,7 +168,7 @@ namespace KeyMusic
                     NoteName(EKeyNoteAll.As), NoteName(EKeyNoteAll.B), 
                     NoteName(EKeyNoteAll.C), NoteName(EKeyNoteAll.Cs), 
                     NoteName(EKeyNoteAll.D), NoteName(EKeyNoteAll.Ds),
-                    NoteName(EKeyNoteAll.E), NoteName(EKeyNoteAll.Es),
+                    NoteName(EKeyNoteAll.E), NoteName(EKeyNoteAll.F),
                     NoteName(EKeyNoteAll.Fs), NoteName(EKeyNoteAll.G), 
                     NoteName(EKeyNoteAll.Gs) };
             // Index i of each array is note value i + 1 in EKeyNote (A = 1 up to Ab = 12), so the
@@ -213,8 +213,8 @@ namespace KeyMusic
 
             // assign overrides
             DictSharpNote[NoteName(EKeyNoteAll.Bs)] = 4;
-            // In the sharp array E# already sits at index 8 and so maps to 9. This line sets the
-            // same value again.
+            // Like B#, E# is not in the sharp array (which holds F), so it is added here; keys
+            // that spell F as E# get it from DictOverrides.
             DictSharpNote[NoteName(EKeyNoteAll.Es)] = 9;
             DictFlatNote[NoteName(EKeyNoteAll.Cb)] = 3;
             DictFlatNote[NoteName(EKeyNoteAll.Fb)] = 8;

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using FrettedInstrument;
+using KeyMusic;
 using Xunit;
 using ZenraTra.Config;
 
@@ -141,6 +142,26 @@ namespace ChordEdit.Tests
 				cfg.UpdateEquivalenceMap(eqvflSaved);
 				File.Delete(sFrame);
 				cfg.ReloadFramesDictionary();
+			}
+		}
+
+		// Issue 22: each ticked tone is stored as its degree; VII stays 12 and IX folds to II.
+		[Fact]
+		public void TonesTickedInChordTypesAreStoredAsTheirDegrees()
+		{
+			using (FormChordTypes form = new FormChordTypes(Config()))
+			{
+				form.Show();
+				Type(form, "tbxNameNew", "Maj9sus4");
+				MainWindowSession.MenuItems(form.MainMenuStrip.Items).Single(mnu => mnu.Name == "menuEditAdd").PerformClick();
+				CheckedListBox ckbxTones = Find<CheckedListBox>(form, "ckbxTypeTones");
+				foreach (int iItem in new[] { 11, 14 })
+				{
+					ckbxTones.SetItemChecked(iItem, true);
+					Application.DoEvents();
+				}
+				var ti = (FormChordTypes.TypeItem)Find<ListBox>(form, "lbxChordTypes").SelectedItem;
+				Assert.Equal(new[] { ERoman.I, ERoman.III, ERoman.V, ERoman.VII, ERoman.II }, ti.Type.Tones);
 			}
 		}
 

@@ -64,6 +64,20 @@ namespace ChordEdit.Tests
 			}
 		}
 
+		// Issue 22: a tuning note is named in the chosen spelling, never "?".
+		[Fact]
+		public void OpenStringsAreNamedInTheChosenSpelling()
+		{
+			FB fb = new FB();
+			fb.InstrumentGuid = Instrument.Find("Guitar", "Open D").Identity;
+			for (int iString = 1; iString <= fb.StringCount; iString++)
+				fb.SetFinger(iString, 0, -1);
+			fb.Chromatic = FB.EChromatic.Flat;
+			Assert.EndsWith("[D A Gb D A D]", fb.Description);
+			fb.Chromatic = FB.EChromatic.Sharp;
+			Assert.EndsWith("[D A F# D A D]", fb.Description);
+		}
+
 		[Fact]
 		public void ResHelperFormsReadsEmbeddedTextByName()
 		{

@@ -42,5 +42,42 @@ namespace ChordEdit.Tests
 			Assert.Equal("Db", Scales.DictKeyInfoName["Db"].Name);
 			Assert.Equal("F#", Scales.DictKeyInfoName["F#"].Name);
 		}
+
+		// Issue 22: F is F in the sharp table (Chord Helper, Sharped naming, Transpose into A);
+		// E# is only an override, for keys such as F#.
+		[Fact]
+		public void SharpNamesCallFAnFAndKeepEsharpForTheKeysThatUseIt()
+		{
+			var ntF = new Note(EKeyNote.F);
+			Assert.Equal("F", ntF.Name(Scales.ENoteNames.Sharp));
+			Assert.Equal("F", Scales.DictKeyInfoName["A"].NoteName(ntF));
+			Assert.Equal("E#", Scales.DictKeyInfoName["F#"].NoteName(ntF));
+			Assert.Equal(9, Scales.NamedNote("E#").Value);
+		}
+
+		// Issue 22: the analysis walks the types in force, and a type with no fifth scores alike on
+		// every root.
+		[Fact]
+		public void AnalysisFindsUserTypesAndScoresAShapeAlikeOnEveryRoot()
+		{
+			var am11 = ChordAnalyzer.AnalyzeAndScore(new List<string> { "A", "C", "D", "G", "E" });
+			var dm11 = ChordAnalyzer.AnalyzeAndScore(new List<string> { "D", "F", "G", "C", "A" });
+			Assert.Equal(am11.Select(r => r.Score), dm11.Select(r => r.Score));
+			Assert.Equal(am11.First(r => r.Result.Name() == "Am11").Score, dm11.First(r => r.Result.Name() == "Dm11").Score);
+
+			// As Chord Types' Save loads the user's list.
+			List<ChordType> lstTypes = ChordAnalyzer.ChordTypeList(true);
+			lstTypes.Add(new ChordType("13sus4", new[] { ERoman.I, ERoman.IV, ERoman.V, ERoman.VIs, ERoman.VI }));
+			ChordAnalyzer.LoadChordTypes(lstTypes);
+			try
+			{
+				var results = ChordAnalyzer.AnalyzeAndScore(new List<string> { "C", "F", "G", "Bb", "A" });
+				Assert.Contains("C13sus4", results.Select(r => r.Result.Name()));
+			}
+			finally
+			{
+				ChordAnalyzer.ResetDefaultChordTypes();
+			}
+		}
 	}
 }
