@@ -228,6 +228,7 @@ namespace ChordEdit
         {
             this.currentInstrument = instr;
             xchddb = new XChordDatabase();
+            xchddb.InstrumentGuid = instr.Identity;
             // Stamps the database with the parameter group and its update time at construction.
             // Changing parameters later does not change this stamp.
             xchddb.IsMaster = true;

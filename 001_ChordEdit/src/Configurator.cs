@@ -1003,12 +1003,12 @@ namespace ChordEdit {
     }
 
     /// <summary>
-    /// int.MinValue marks a missing option, so a stored int.MinValue reads back as absent.
+    /// A missing option returns false.
     /// </summary>
     public bool GetOption(object objOwner, string sName, out int iValue) {
       string sKey = Configurator.MakeOptionKey(objOwner, sName);
       iValue = Options.GetInteger(sKey);
-      return iValue != int.MinValue;
+      return Options.ContainsKey(sKey);
     }
 
     public void ClearOption(object objOwner, string sName) {

@@ -765,10 +765,10 @@ namespace ChordEdit
         }
         private string ShowFretted(FrettedChord fchd)
         {
-            int iGapped = fchd.CountSpecial(FretSet.ESpecial.NotPlayed);
+            int iFretted = fchd.CountSpecial(FretSet.ESpecial.Fretted);
             int iOpen = fchd.CountSpecial(FretSet.ESpecial.Open);
             int iDead = fchd.CountSpecial(FretSet.ESpecial.Dead);
-            return string.Format("{0} strings fretted, {1} open, {2} dead. ", iOpen, iDead, iGapped);
+            return string.Format("{0} strings fretted, {1} open, {2} dead. ", iFretted, iOpen, iDead);
         }
         private string ShowBarre(FrettedChord fchd)
         {

@@ -2998,8 +2998,9 @@ namespace Fretboarder
             float fBarreHeight = rfNeck.Height;
             float fStringHeight = fBarreHeight / this.StringCount;
             fStringHeight *= GetBarreWidth();
-            float fbhc = fBarreHeight - fStringHeight;
-            // The bar is anchored at the bottom edge. It covers GetBarreWidth spacings of neck
+            float fbhc = Orientation == EOrientation.Horizontal ? 0 : fBarreHeight - fStringHeight;
+            // The bar is anchored at string 1's edge, the bottom in vertical layout and the top
+            // in horizontal layout. It covers GetBarreWidth spacings of neck
             // height / StringCount and reaches one twelfth of the neck height past each end.
             PointF ptRect = new PointF (ptBarrePos.X, ptBarrePos.Y +fbhc - fBarreHeightExtra);
             SizeF sz = new SizeF (fBarreWidth, fStringHeight + fBarreHeightExtra*2);

@@ -254,11 +254,14 @@ namespace FrettedInstrument
         public void ReassessQuality()
         {
             // Every ensemble is reassessed in place, so a new statistics set is applied across all
-            // stored chords and not only to chords added later.
+            // stored chords and not only to chords added later; the database then carries the
+            // stamp of the parameters it was scored with.
             foreach (XChordNoteEnsemble xens in dict.Values)
             {
                 xens.ReassessQuality();
             }
+            ParameterGroupName = ChordStatistics.CurrentParameterGroupName;
+            ParametersLastUpdated = ChordStatistics.Parameters.LastUpdated;
         }
 
         #region -- Adaptations and Changes ------------------------------------

@@ -324,7 +324,7 @@ namespace ZenraTra.Forms
 			this.lblMode.Visible = false;
 
 			string name = string.IsNullOrEmpty(FileNamePath) ? string.Empty : Path.GetFileName(FileNamePath);
-			this.Text = string.Format("{0}: {1}", OriginalTitle, Path.GetFileName(name));
+			this.Text = string.Format("{0}: {1}", title, Path.GetFileName(name));
 
 			HandleActivation();
 		}

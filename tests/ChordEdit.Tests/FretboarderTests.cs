@@ -78,6 +78,38 @@ namespace ChordEdit.Tests
 			Assert.EndsWith("[D A F# D A D]", fb.Description);
 		}
 
+		// Issue 23: the bar of x13331 (string 1 high E, barre on fret 1) spans strings 1 to 5, from
+		// dot to dot, in horizontal layout (string 1 at the top) as in vertical layout.
+		[Fact]
+		public void PartialBarreCoversTheStringsOfItsDotsInBothLayouts()
+		{
+			using (Form frm = new Form())
+			{
+				FB fb = new FB { Size = new Size(240, 240), FingerColor = Color.Blue, BarreColor = Color.Red };
+				frm.Controls.Add(fb);
+				frm.Show();
+				int[] aFrets = { 1, 3, 3, 3, 1, -1 };
+				for (int iString = 0; iString < fb.StringCount; iString++)
+					fb.SetFinger(iString + 1, aFrets[iString], -1);
+				fb.BarreFret = 1;
+				foreach (FB.EOrientation eo in new[] { FB.EOrientation.Vertical, FB.EOrientation.Horizontal })
+				{
+					fb.Orientation = eo;
+					using (Bitmap bmp = fb.CreateGraphImage())
+					{
+						// Across the strings: y in horizontal layout, x in vertical.
+						Func<Color, int[]> span = clr => Enumerable.Range(0, bmp.Width * bmp.Height)
+							.Where(i => bmp.GetPixel(i % bmp.Width, i / bmp.Width).ToArgb() == clr.ToArgb())
+							.Select(i => eo == FB.EOrientation.Horizontal ? i / bmp.Width : i % bmp.Width)
+							.ToArray();
+						int[] aBar = span(Color.Red), aDots = span(Color.Blue);
+						Assert.InRange(aBar.Min() - aDots.Min(), -2, 2);
+						Assert.InRange(aBar.Max() - aDots.Max(), -2, 2);
+					}
+				}
+			}
+		}
+
 		[Fact]
 		public void ResHelperFormsReadsEmbeddedTextByName()
 		{

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows.Forms;
 using Xunit;
 using ZenraTra.Forms;
@@ -23,6 +24,22 @@ namespace ChordEdit.Tests
 				Assert.Equal("Sesame42", frm.Password);
 				Assert.Equal(DialogResult.OK, frm.DialogResult);
 			}
+		}
+
+		// Issue 23: the title names the dialog's mode before the file name.
+		[Fact]
+		public void TitleShowsTheModeBeforeTheFileName()
+		{
+			var titles = new Dictionary<FormPassword.EMode, string> {
+				{ FormPassword.EMode.QueryPassword, "Enter Password" },
+				{ FormPassword.EMode.VerifyPassword, "Enter Current Password" },
+				{ FormPassword.EMode.NewPassword, "Enter a New Password" } };
+			foreach (var kv in titles)
+				using (var frm = new FormPassword(kv.Key, "Sesame42") { FileNamePath = "/tmp/Song.chlx" })
+				{
+					frm.Show();
+					Assert.Equal(kv.Value + ": Song.chlx", frm.Text);
+				}
 		}
 	}
 }
