@@ -3063,10 +3063,6 @@ namespace Fretboarder
          Note nte = currentInstrument.TuningNotes[iString - 1];      // index is zero-relative, but string number is 1 relative
          int iIndex = nte.Value - 1;
 
-         // unknown note name
-         if(iIndex < 0)
-            return "?";
-
          // Each fret adds one step, and the index wraps. For example, with 12 names, index 7 at
          // fret 7 gives 2.
          iIndex += ifret;

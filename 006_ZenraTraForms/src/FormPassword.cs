@@ -266,7 +266,6 @@ namespace ZenraTra.Forms
 		// set once the dialog has first been shown.
 		bool HasBeenShown { get; set; }
 
-		private string OriginalTitle { get; set; }
 		public FormPassword(EMode emd, string sOldPassword) {
 			HashType = EHash.SHA2;
 
@@ -289,7 +288,6 @@ namespace ZenraTra.Forms
 		private void FormPassword_Load(object sender, System.EventArgs e)
 		{
 			FullWindowHeight = this.Height;
-			OriginalTitle = this.Text;
 			PasswordMaskCharacter = this.tbxPassword.PasswordChar;
 			bool newPasswordMode = false;
 			string title = "Enter Password";
