@@ -90,6 +90,13 @@ namespace ChordEdit.Tests
 			return (T)Form.Controls.Find(sName, true).Single();
 		}
 
+		/// <summary>Chooses a page of the main window's tabs, as a click on its tab does.</summary>
+		public void ShowTab(string sPage)
+		{
+			Control<TabControl>("tabEdit").SelectedTab = Control<TabPage>(sPage);
+			Pump(300);
+		}
+
 		public ToolStripMenuItem Menu(string sName)
 		{
 			return MenuItems(Form.MainMenuStrip.Items).Single(mnu => mnu.Name == sName);
@@ -244,11 +251,11 @@ namespace ChordEdit.Tests
 				session.Click("mnuEditExpand");
 				Assert.Equal("100% pure %word", tbxLyrics.Text);
 
-				session.Control<TabControl>("tabEdit").SelectedTab = session.Control<TabPage>("tbpgMacros");
+				session.ShowTab("tbpgMacros");
 				session.Control<TextBox>("tbxMacName").Text = "m";
 				session.Control<TextBox>("tbxMacDef").Text = "Y";
 				session.Control<Button>("butnMacAdd").PerformClick();
-				session.Control<TabControl>("tabEdit").SelectedTab = session.Control<TabPage>("tbpgLyrics");
+				session.ShowTab("tbpgLyrics");
 				tbxLyrics.Text = "a %zz.";
 				session.Click("mnuEditExpand");
 				Assert.Equal("a %zz.", tbxLyrics.Text);
@@ -267,9 +274,7 @@ namespace ChordEdit.Tests
 				string sfn = session.WriteSong("PreviewSong.chl",
 					"[title:Preview Song]\n[keywritten:G]\n[keyplayed:G]\n(G|Hello) (Em|there)\n");
 				session.Start(sfn);
-				TabControl tabEdit = session.Control<TabControl>("tabEdit");
-				tabEdit.SelectedTab = session.Control<TabPage>("tbpgPreview");
-				session.Pump(300);
+				session.ShowTab("tbpgPreview");
 				string sPage = File.ReadAllText(Path.Combine(session.PreviewDir, "PreviewSong.htm"));
 				Assert.Contains("Preview Song", sPage);
 				Assert.Contains("<span>.</span>Em<span>.</span>", sPage);
@@ -284,8 +289,7 @@ namespace ChordEdit.Tests
 			using (var session = new MainWindowSession())
 			{
 				session.Start(session.WriteSong("Clear.chl", "[title:Clear]\n(G|Hello)\n"));
-				session.Control<TabControl>("tabEdit").SelectedTab = session.Control<TabPage>("tbpgPreview");
-				session.Pump(300);
+				session.ShowTab("tbpgPreview");
 				Assert.True(File.Exists(Path.Combine(session.PreviewDir, "Clear.htm")));
 				session.Click("mnuActionsClearPreview");
 				Assert.False(Directory.Exists(session.PreviewDir));

@@ -53,8 +53,7 @@ namespace ChordEdit.Tests
 				string sfnTemplate = session.WriteSong("User.htm", "User template\n#if composer\nBy {composer}\n#if title\nCalled {title}\n#endif\n#endif\n");
 				session.Start(session.WriteSong("Nested.chl", "[title:Nested]\n(G|Hello)\n"));
 				App.CurrentConfiguration.TemplateFile = sfnTemplate;
-				session.Control<TabControl>("tabEdit").SelectedTab = session.Control<TabPage>("tbpgPreview");
-				session.Pump(300);
+				session.ShowTab("tbpgPreview");
 				string sPage = File.ReadAllText(Path.Combine(session.PreviewDir, "Nested.htm"));
 				Assert.Contains("User template", sPage);
 				Assert.DoesNotContain("Called", sPage);
