@@ -1192,6 +1192,7 @@ namespace ChordEdit
             | System.Windows.Forms.AnchorStyles.Right)));
             this.tbxTemplate.Location = new System.Drawing.Point(130, 248);
             this.tbxTemplate.Name = "tbxTemplate";
+            this.tbxTemplate.ReadOnly = true;
             this.tbxTemplate.Size = new System.Drawing.Size(520, 20);
             this.tbxTemplate.TabIndex = 22;
             // 
@@ -1221,6 +1222,7 @@ namespace ChordEdit
             | System.Windows.Forms.AnchorStyles.Right)));
             this.tbxStyle.Location = new System.Drawing.Point(130, 276);
             this.tbxStyle.Name = "tbxStyle";
+            this.tbxStyle.ReadOnly = true;
             this.tbxStyle.Size = new System.Drawing.Size(520, 20);
             this.tbxStyle.TabIndex = 25;
             // 
@@ -1250,6 +1252,7 @@ namespace ChordEdit
             | System.Windows.Forms.AnchorStyles.Right)));
             this.tbxPreview.Location = new System.Drawing.Point(130, 304);
             this.tbxPreview.Name = "tbxPreview";
+            this.tbxPreview.ReadOnly = true;
             this.tbxPreview.Size = new System.Drawing.Size(520, 20);
             this.tbxPreview.TabIndex = 28;
             // 

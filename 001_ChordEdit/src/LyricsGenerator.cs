@@ -599,6 +599,9 @@ namespace ChordEdit
                sbld.Append(ch);
          }
 
+         // A macro start that ends the lyrics is written back as typed.
+         if (bStarted)
+            GenerateMacro(stkLyrics, chNul);
          return sbldHtml.ToString();
       }
 

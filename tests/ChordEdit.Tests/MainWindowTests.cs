@@ -259,6 +259,9 @@ namespace ChordEdit.Tests
 				tbxLyrics.Text = "a %zz.";
 				session.Click("mnuEditExpand");
 				Assert.Equal("a %zz.", tbxLyrics.Text);
+				tbxLyrics.Text = "sale 100%";
+				session.Click("mnuEditExpand");
+				Assert.Equal("sale 100%", tbxLyrics.Text);
 				tbxLyrics.Text = "a %m";
 				session.Click("mnuEditExpand");
 				Assert.Equal("a Y", tbxLyrics.Text);
