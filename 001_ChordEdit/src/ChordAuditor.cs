@@ -125,7 +125,7 @@ namespace ChordEdit
 				MessageBox.Show(ParentForm, sbAnnounce.ToString(), "Audit Complete");
 				// The report opens only after an audit that ran but did not succeed, with the
 				// program the desktop associates with it.
-				if (!ah.AuditSuccessful())
+				if (!ah.AuditSuccessful() && sOutputFile != null)
 				{
 					// open the results file for the user to view
 					ZenraTra.General.BrowserLauncher.BrowseFile(ZenraTra.General.BrowserLauncher.EBrowser.Default, sOutputFile);
