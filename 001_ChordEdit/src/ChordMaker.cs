@@ -156,8 +156,8 @@ namespace ChordEdit
         }
 
         /// <summary>
-        /// Names go "C", then "C!-1" to "C!-9". With a barre they go "F!3rd", then "F!3rd-1" and so
-        /// on. After nine refusals, base plus "-9" is returned without any further check.
+        /// Names go "C", then "C!-1", "C!-2" and upward. With a barre they go "F!3rd", then "F!3rd-1" and so
+        /// on. Numbering continues until a name is accepted.
         /// </summary>
         private string GetChordNamePath(FrettedChord fchd, Image imgChord, out string sChordName)
         {
@@ -190,7 +190,7 @@ namespace ChordEdit
             }
 
 
-            for (int i = 1; i < 10; i++)
+            for (int i = 1; i < int.MaxValue; i++)
             {
                 StringBuilder sb = new StringBuilder(sBase);
                 if(!sb.ToString().Contains("!"))
