@@ -564,9 +564,9 @@ namespace ChordEdit {
       if (Configurator.DefaultInstrument.Identity == instr.Identity && !bFramesExists) {
         this.RelocateDefaultImages(sFolderFrames);
       }
-      string sPathMasterLibrary = this.GetChordLibraryFileName(true, false);
+      string sPathMasterLibrary = Path.GetFullPath(Path.Combine(sFolderLibrary, Configurator.MasterChordLibraryName));
       if (!File.Exists(sPathMasterLibrary)) {
-        string sPathMasterDefault = this.GetDefaultMasterChordLibraryFileName();
+        string sPathMasterDefault = Path.Combine(Path.Combine(RootDirectory, Configurator.ChordLibrariesFolder), string.Format("{0}.xchd", instr.Identity.ToString()));
         if (File.Exists(sPathMasterDefault)) {
           File.Copy(sPathMasterDefault, sPathMasterLibrary);
         }
