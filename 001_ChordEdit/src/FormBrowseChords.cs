@@ -147,7 +147,10 @@ namespace ChordEdit
                                 chordPlayer = new ChordPlayer(iMidiOutputDevice);
 
                                 if (!chordPlayer.IsValid())
+                                {
+                                        chordPlayer = null;
                                         return null;
+                                }
 
                                 // Settings are copied from the option fields only here, at
                                 // creation. Later changes live on the player itself, which is why
@@ -1300,13 +1303,19 @@ namespace ChordEdit
                 {
                         xchdbUser = OpenChordLibrary(false);
 
-                        if (xchdbUser == null)
+                        if (xchdbUser == null && !File.Exists(LibraryFileName(false)))
                         {
                                 // CreateNewUserLibrary saves the empty database at once, so the
                                 // next open finds a file.
                                 CreateNewUserLibrary();
                                 MessageBox.Show(this, "No older user database found. Empty user database created.",
                                         "User Database Created");
+                        }
+                        else if (xchdbUser == null)
+                        {
+                                // The file is there but did not load, as the message said. An
+                                // empty library stands in, and the file is kept until a save.
+                                xchdbUser = new XChordDatabase { IsMaster = false, InstrumentGuid = CurrentInstrument.Identity };
                         }
                         else
                         {
@@ -1597,8 +1606,7 @@ namespace ChordEdit
                         {
                                 // An incompatible version or a different instrument both yield
                                 // null. For the master this leads to the build prompt. For the
-                                // user library, OpenUserLibrary writes a new empty library under
-                                // the same file name.
+                                // user library, OpenUserLibrary leaves the existing file as it is.
                                 if (!db.VerifyVersion())
                                 {
                                         sError = string.Format("Error. {0} chord database is not a compatible version.", bMaster ? "Master" : "User");

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using FrettedInstrument;
@@ -95,6 +96,26 @@ namespace ChordEdit.Tests
 				Assert.Equal(0, XChordDatabase.LoadXml(FormBrowseChords.LibraryFileName(false)).Tally());
 				frmBrowse.Close();
 				Assert.Empty(session.Dialogs);
+			}
+		}
+
+		// A user library that fails to load is left as it is, not replaced by an empty one.
+		[Fact]
+		public void UserLibraryThatFailsToLoadIsKept()
+		{
+			using (var session = new MainWindowSession())
+			{
+				session.Answer = f => f is FormBrowseChords;
+				session.Start();
+				string sfnUser = FormBrowseChords.LibraryFileName(false);
+				File.WriteAllText(sfnUser, "not a library");
+				new XChordDatabase { IsMaster = true, InstrumentGuid = ChordEdit.CurrentConfiguration.CurrentInstrument.Identity }.Save(FormBrowseChords.LibraryFileName(true));
+				session.Click("menuViewGuitarChords");
+				FormBrowseChords frmBrowse = Application.OpenForms.OfType<FormBrowseChords>().Single();
+				Assert.Equal("not a library", File.ReadAllText(sfnUser));
+				Assert.Equal(0, frmBrowse.UserDatabase.Tally());
+				frmBrowse.Close();
+				Assert.Equal(new[] { "Load Chord Database Failed." }, session.Dialogs);
 			}
 		}
 
