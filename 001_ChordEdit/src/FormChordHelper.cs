@@ -1367,6 +1367,7 @@ namespace ChordEdit
 
             this.cbxKeyHint.EndUpdate();
             this.cbxKeyHint.SelectedIndex = iSel;
+            this.KeyHintCurrent = ((KeyComboItem)this.cbxKeyHint.Items[iSel]).Item;
 
             this.cFiddle--;
         }
