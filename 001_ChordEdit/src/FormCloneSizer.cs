@@ -298,11 +298,13 @@ namespace ChordEdit {
                 // Errors are only reported in a message box, and the dialog stays open.
                 sError = ex.Message;
             }
+            finally {
+                if(xOrgBack != fbSource.BackColor) {
+                    fbSource.BackColor = xOrgBack;
+                }
+            }
             if(sError != null) {
                 MessageBox.Show(this, sError, "Error Saving Image");
-            }
-            if(xOrgBack != fbSource.BackColor) {
-                fbSource.BackColor = xOrgBack;
             }
         }
 
@@ -424,8 +426,10 @@ namespace ChordEdit {
         private void butnOK_Click(object sender, EventArgs e) {
             Parameters.SizeDesired = (SizeF)CurrentSize();
             // Stored in the configuration so that CloneOriginalChord starts the next dialog from
-            // these visible settings.
+            // these visible settings. A transparent preview keeps the background behind it.
             cfg.ImageParameters = new Fretboarder.Fretboarder.VisibleParameters(fbSource);
+            if(ckbxXparent.Checked)
+                cfg.ImageParameters.BackColor = Parameters.StoredVisibileParameters.BackColor;
             this.DialogResult = DialogResult.OK;
         }
 
@@ -523,7 +527,7 @@ namespace ChordEdit {
             // Assignment inside the condition: sets the check box from history and tests the new
             // value. The guard keeps CheckedChanged from running CaptureTransparency.
             if(ckbxXparent.Checked = Parameters.TransparentBackground) {
-                Parameters.StoredVisibileParameters.BackColor = Color.Transparent;
+                fbSource.BackColor = Color.Transparent;
             }
             this.cFiddle--;
         }
@@ -544,7 +548,6 @@ namespace ChordEdit {
             // Assignment inside the condition: records the check box state and branches on it.
             if(Parameters.TransparentBackground = ckbxXparent.Checked) {
                 xOrgColor = Color.Transparent;
-                Parameters.StoredVisibileParameters.BackColor = Color.Transparent;
             }
             fbSource.BackColor = xOrgColor;
         }

@@ -430,7 +430,7 @@ namespace ChordEdit
         fbImage.Height            = (int) ImageParameters.SizeDesired.Height;
 
         fbImage.NeckColor         = ImageParameters.StoredVisibileParameters.NeckColor;
-        fbImage.BackColor         = ImageParameters.StoredVisibileParameters.BackColor;
+        fbImage.BackColor         = ImageParameters.TransparentBackground ? Color.Transparent : ImageParameters.StoredVisibileParameters.BackColor;
         }
       #endregion // Set Fretboard Settings
 
