@@ -452,10 +452,14 @@ namespace ChordEdit
             {
                 case EFindAction.Find:
                 case EFindAction.Replace:
-                    // Starting one past the caret makes a repeated Find move on to the next match
-                    // instead of finding the current one again. If that start is past the end,
-                    // nothing matches and the search wraps to the beginning.
-                    bMatched = (FindReplaceLyricsText(efa, this.tbxLyrics.SelectionStart + 1, true) >= 0);
+                    // Starting after the current selection makes a repeated Find move on to the
+                    // next match instead of finding the current one again. Replace starts at a
+                    // selected match so that match is the one replaced. If nothing matches from
+                    // there, the search wraps to the beginning.
+                    int idxStart = this.tbxLyrics.SelectionStart;
+                    if (efa == EFindAction.Find || this.tbxLyrics.SelectedText != this.tbxFind.Text)
+                        idxStart += this.tbxLyrics.SelectionLength;
+                    bMatched = (FindReplaceLyricsText(efa, idxStart, true) >= 0);
                     if (bMatched)
                         iCount++;
                     break;

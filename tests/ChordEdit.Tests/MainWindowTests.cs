@@ -270,6 +270,25 @@ namespace ChordEdit.Tests
 		}
 
 		[Fact]
+		public void FindTakesTheMatchAtTheCaretAndReplaceChangesTheMatchFound()
+		{
+			using (var session = new MainWindowSession())
+			{
+				session.Start();
+				TextBox tbxLyrics = session.Control<TextBox>("tbxLyrics");
+				tbxLyrics.Text = "la la la";
+				session.Click("mnuEditFind");
+				session.Control<TextBox>("tbxFind").Text = "la";
+				session.Control<TextBox>("tbxReplace").Text = "LA";
+				session.Control<Button>("butnFind").PerformClick();
+				Assert.Equal(0, tbxLyrics.SelectionStart);
+				session.Control<Button>("butnReplace").PerformClick();
+				Assert.Equal("LA la la", tbxLyrics.Text);
+				Assert.Empty(session.Dialogs);
+			}
+		}
+
+		[Fact]
 		public void PreviewTabWritesTheRenderedPageIntoThePreviewFolder()
 		{
 			using (var session = new MainWindowSession())
