@@ -159,6 +159,8 @@ public partial class FormFrames : Form
 
       CloseInventory();
 
+      Config.FramesDictionaryReloadedEvent -= new Configurator.FramesDictionaryReloaded(Config_FramesDictionaryReloadedEvent);
+
       CurrentFormFrames = null;
       }
 
