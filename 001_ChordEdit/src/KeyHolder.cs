@@ -243,7 +243,7 @@ namespace ChordEdit
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return ((int)ek * 2) + (bSharped ? 1 : 0);
 		}
 
 		public static bool operator !=(KeyHolder kha, KeyHolder khb)
@@ -369,7 +369,7 @@ namespace ChordEdit
             }
             else
             {
-                int iModulo = 1 + ((iShift) % 12);
+                int iModulo = 1 + (((iShift % 12) + 12) % 12);
                 ERomanKey erom = (ERomanKey)iModulo;
 
                 return(erom.ToString());
