@@ -19,7 +19,7 @@ namespace ChordEdit
         private static readonly char CharVariantMark;
         private static readonly string VariantString;
 
-        private static string sLexChordName = @"\#\!\+\-\w\$";
+        private static string sLexChordName = @"\/\#\!\+\-\w\$";
 
         private static string sRegExAll = @"(?<head>[\s]*)\((?<chord>\s*[\/\!\+\-\#\$\w]+\s*)(\|(?<words>[^\)]*)\))?(?<tail>[\s]*)?";
         /// <summary>
