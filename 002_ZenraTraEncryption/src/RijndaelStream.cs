@@ -250,7 +250,13 @@ namespace ZenraTra.Encryption
 
                 Byte[] deciphertext = new Byte[abCypher.Length];
                 // Start decrypting.
-                int iRead = cryptoStream.Read(deciphertext, 0, deciphertext.Length);
+                int iRead = 0;
+                int iChunk;
+                while (iRead < deciphertext.Length &&
+                       (iChunk = cryptoStream.Read(deciphertext, iRead, deciphertext.Length - iRead)) > 0)
+                {
+                    iRead += iChunk;
+                }
 
                 #endregion decrypt
                 rijndael.Clear();
