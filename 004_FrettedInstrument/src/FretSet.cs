@@ -55,7 +55,7 @@ namespace FrettedInstrument
 			if (Count == 0)
 				return true;
 			// A set holding only dead or claimed strings counts as void, the same as an empty one.
-			int i = Find (p);
+			int i = FindIndex (p);
 			return (i < 0);
 		}
 
@@ -294,12 +294,12 @@ namespace FrettedInstrument
 						nOpen++;
 						cUsedForBottom++;
 					}
-					cUsedForTop = 0;
 				}
 				else
 				{
 					nDead++;
-					cUsedForTop++;
+					if (cUsedForTop == i)
+						cUsedForTop++;
 					cUsedForBottom = 0;
 				}
 
