@@ -230,9 +230,8 @@ namespace FrettedInstrument
                 // the frets.
                 if (value < 1)
                     iBarreFret = iBarreUnset;
-                // The limit tests the stored value rather than the incoming one, so a reset just
-                // above always lets the new value through.
-                if (value == iBarreUnset || iBarreFret < FretMax)
+                // The limit tests the stored value rather than the incoming one.
+                else if (value == iBarreUnset || iBarreFret < FretMax)
                     iBarreFret = value;
             }
             get
