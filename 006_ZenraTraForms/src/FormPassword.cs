@@ -464,9 +464,9 @@ namespace ZenraTra.Forms
 				Password = tbxNewPassword.Text;
 			else
 			{
-				// With a stored hash, Password is not set here; in that case it was already set by
+				// With a usable stored hash, Password is not set here; in that case it was already set by
 				// HandleActivation when the hash matched.
-				bhm = EMode.QueryPassword == Mode && string.IsNullOrEmpty(StoredPasswordHash);
+				bhm = EMode.QueryPassword == Mode && !HavePasswordHash();
 				if (bhm)
 					Password = tbxPassword.Text;
 			}

@@ -23,6 +23,12 @@ namespace ChordEdit.Tests
 				tbx.Text = "Sesame42";
 				Assert.Equal("Sesame42", frm.Password);
 				Assert.Equal(DialogResult.OK, frm.DialogResult);
+
+				// With stored hashes ignored, OK takes any entry that is long enough.
+				frm.IgnoreStoredPasswordHashes = true;
+				tbx.Text = "Anything9";
+				((Button)butnOK).PerformClick();
+				Assert.Equal("Anything9", frm.Password);
 			}
 		}
 
