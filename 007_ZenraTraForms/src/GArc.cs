@@ -57,6 +57,20 @@ namespace ZenraTra.Forms
 		{
 			if( disposing )
 			{
+				if (gndParent != null) 
+				{
+					gndParent.Move -= new System.EventHandler(OnParentMove);
+					gndParent.Resize -= new System.EventHandler(OnParentResize);
+					gndParent.OnShapeChange -= new GNode.OnShapeChangeDelegate(OnParentShapeChange);
+					gndParent.VisibleChanged -= new EventHandler(OnParentVisiblityChanged);
+				}
+				if (gndChild != null) 
+				{
+					gndChild.Move -= new System.EventHandler(OnChildMove);
+					gndChild.Resize -= new System.EventHandler(OnChildResize);
+					gndChild.OnShapeChange -= new GNode.OnShapeChangeDelegate(OnChildShapeChange);
+					gndChild.VisibleChanged -= new EventHandler(OnChildVisibilityChanged);
+				}
 				if( components != null )
 				{
 					components.Dispose();
