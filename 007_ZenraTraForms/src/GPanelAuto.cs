@@ -154,7 +154,7 @@ namespace ZenraTra.Forms
 			if (fntNodeScaled != null)
 				fntNodeScaled.Dispose();
 			float size = fntNode.Size * szfScaleBase.Width;
-			fntNodeScaled =  new Font(fntNode.FontFamily, size);
+			fntNodeScaled =  new Font(fntNode.FontFamily, size, fntNode.Style, fntNode.Unit);
 
 			Action(new GPanel.NodeActor(ScaleNode), null);
 		}
