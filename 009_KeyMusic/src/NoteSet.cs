@@ -37,8 +37,9 @@ namespace KeyMusic
 
     public void Shift(int iCount)
     {
-      // Shifts across the full 32-bit width, so bits can leave the twelve-note range.
+      // Shifts across the full 32-bit width, then drops the bits that left the twelve-note range.
       Shift(iCount, 32);
+      Normalize();
     }
 
     public void CircularShift(int iCount)
