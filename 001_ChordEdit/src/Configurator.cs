@@ -321,11 +321,11 @@ namespace ChordEdit {
         this.ChordParserTree = null;
       }
 
-      string sMsg;
+      string sGroupName;
 
       // The out string from GetAssessments is stored as the group name.
-      this.ChordAssessmentGroup = ChordStatistics.GetAssessments(out sMsg);
-      this.AssessmentGroupName = sMsg;
+      this.ChordAssessmentGroup = ChordStatistics.GetAssessments(out sGroupName);
+      this.AssessmentGroupName = sGroupName;
     }
 
     /// <summary>

@@ -71,8 +71,8 @@ namespace ChordEdit
         if( ! dictFretUsed.ContainsKey( frid.FileName ) )
         {
           ChordFramesCollection cfcReal = null;
-          string sKey;
-          ENoteKey enk = ReplaceableGroup.NoteFromChordName( frid.Root, out sKey );
+          string sChordType;
+          ENoteKey enk = ReplaceableGroup.NoteFromChordName( frid.Root, out sChordType );
           // Roots that give no note, or a Roman-numeral key, are skipped, because neither has a
           // note name to group by.
           if( ( enk != ENoteKey.Unknown ) && ( enk != ENoteKey.Roman ) )
@@ -338,13 +338,12 @@ namespace ChordEdit
         return;
       ctxmnuLyrics.Items.Add( new ToolStripSeparator() );
       ToolStripMenuItem tsmnuPlay = new ToolStripMenuItem( sText );
-      string sNoteNameCore = string.Empty;
+      string sChordType = string.Empty;
       string sNoteNameCombined = string.Empty;
       ToolStripMenuItem tsmnuNote = null;
       foreach( ChordFramesCollection cframes in lstFrames )
       {
-        // sNoteNameCore is really the note name that is not further classified by sharp or flat
-        ENoteKey enk = ReplaceableGroup.NoteFromChordName( cframes.ChordWithoutVariant(), out sNoteNameCore );
+        ENoteKey enk = ReplaceableGroup.NoteFromChordName( cframes.ChordWithoutVariant(), out sChordType );
         string sComparisonName = enk.ToString();
         // A new note submenu starts whenever the note changes. Collections for the same note must
         // therefore be adjacent in lstFrames, or that note gets more than one submenu.

@@ -717,8 +717,8 @@ public partial class FormEdit : Form
 		cfp = new InputChordFileParser (sfn);
 		if (bIsMusicXML)
 		{
-			string sTitle;
-			cfp.ParseMusicXML (sfn, out sTitle);
+			string sMsg;
+			cfp.ParseMusicXML (sfn, out sMsg);
 		}
 		else
 		    cfp.Parse();

@@ -285,17 +285,17 @@ namespace ChordEdit
 
             // Suggestions from an earlier parse are cleared before this one.
             chp.ResetSuggestions();
-            string szSuff, szRoute, szVar, szNote;
-            ENoteKey eKey = ReplaceableGroup.SplitChordParts(sChord, out szSuff, out szRoute, out szVar, out szNote, false);
+            string szNote, szChordName, szMusicalChord, szVariant;
+            ENoteKey eKey = ReplaceableGroup.SplitChordParts(sChord, out szNote, out szChordName, out szMusicalChord, out szVariant, false);
             // Unknown and Roman roots are rejected before the parser is called.
             if (eKey == ENoteKey.Unknown || eKey == ENoteKey.Roman)
                 return false;
             string szErr = null;
 
-            bool bRet = chp.Parse(szRoute, ChordParser.EOptions.None, out szErr);
+            bool bRet = chp.Parse(szChordName, ChordParser.EOptions.None, out szErr);
 
             if (bRet)
-                chdType = KeyMusic.ChordAnalyzer.SpellChord(szRoute);
+                chdType = KeyMusic.ChordAnalyzer.SpellChord(szChordName);
             return bRet;
         }
     #endregion

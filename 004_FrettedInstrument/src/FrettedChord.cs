@@ -319,8 +319,8 @@ namespace FrettedInstrument
                 {
                     int iFretTest = fretListNoDup[i];
                     // Reading BarreFret here can trigger the lazy barre computation above.
-                    bool bHasBarre = BarreFret < 0 || iFretTest > fretListNoDup[0] + 2;
-                    if (bHasBarre)
+                    bool bCountsInSpread = BarreFret < 0 || iFretTest > fretListNoDup[0] + 2;
+                    if (bCountsInSpread)
                         fSpread += (iFretTest - 1) - iFretCurrent;
                     iFretCurrent = iFretTest;
                 }

@@ -566,17 +566,17 @@ namespace FrettedInstrument
             // Get the component parts of the full chord name, and verify that we have a valid 
             // chord type and root note identified.
             //
-            string sTypeName;
             string sRootNote;
+            string sTypeName;
             // The last argument selects a split mode of SplitChordString; a null note means the
             // name could not be parsed.
-            Note note = Scales.SplitChordString(sFullChordName, out sTypeName, out sRootNote, false);
+            Note note = Scales.SplitChordString(sFullChordName, out sRootNote, out sTypeName, false);
             if (note == null)
                 return false;
 
             // With valid type and note information, find the chord list for this combination. 
             //
-            xlst = GetChordList(sRootNote, sTypeName);
+            xlst = GetChordList(sTypeName, sRootNote);
             return xlst != null;
         }
 

@@ -622,11 +622,11 @@ namespace FrettedInstrument
 
                     if (xcl2.FretList.IsDeadSubset(xcl1.FretList))
                     {
-                        int iBarreFret;
-                        int iBasePos = xcl2.FretList.GetBarreFret(out iBarreFret);
+                        int cFingersRequired;
+                        int iBarreFret = xcl2.FretList.GetBarreFret(out cFingersRequired);
                         // The assignment sets bCull: a subset can cull only when the candidate has
                         // no barre base, a negative position.
-                        if (bCull = (iBasePos < 0))       // make sure this one isn't in a B7 mode
+                        if (bCull = (iBarreFret < 0))       // make sure this one isn't in a B7 mode
                         {
                             // If the deader chord scores clearly better, the fuller chord is
                             // marked to be discarded instead and the search goes on.
