@@ -705,9 +705,9 @@ namespace ChordEdit
         public bool MusicalNumericsAreUnique(string sChordFull) {
             // Only the text before the first '!' is checked, and no number may repeat there:
             // "C7b9" passes, "C9b9" fails. Numbers are compared as text, so "9" and "09" differ.
-            string[] asToxicWaste = sChordFull.Split("!".ToCharArray());
-            if (asToxicWaste.Length == 0) throw new ApplicationException("ChordParser: invalid chord in MusicalNumericsAreUnique()");
-            string sMusPart = asToxicWaste[0];
+            string[] asParts = sChordFull.Split("!".ToCharArray());
+            if (asParts.Length == 0) throw new ApplicationException("ChordParser: invalid chord in MusicalNumericsAreUnique()");
+            string sMusPart = asParts[0];
             MatchCollection mc = RegExMatchNumerics.Matches(sMusPart);
             List<string> lst = new List<string>();
             foreach (var mcThing in mc) {

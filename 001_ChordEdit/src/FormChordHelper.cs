@@ -1564,30 +1564,30 @@ namespace ChordEdit
 
             // We need desc content
             string s = this.tbxChordEntry.Text;
-            string sfree = null;
+            string sChordCorrect = null;
 
             if (!string.IsNullOrWhiteSpace(s))
             {
-                List<string> lstQ;
+                List<string> lstAlternatives;
 
                 // Call with recorgnized event
                 EventHandler evh = new EventHandler(this.ChordEquivalent_Click);
 
                 // Action on each becomes local anonymous function
-                if (this.EquivHelper.Find(s, EquivalenceHelper.EChoice.Full | EquivalenceHelper.EChoice.Partial, out sfree, out lstQ))
+                if (this.EquivHelper.Find(s, EquivalenceHelper.EChoice.Full | EquivalenceHelper.EChoice.Partial, out sChordCorrect, out lstAlternatives))
                 {
-                    lstQ.ForEach(sch => this.AddEquivalencyItem(sch, evh));
+                    lstAlternatives.ForEach(sch => this.AddEquivalencyItem(sch, evh));
                 }
             }
 
             this.menuOptionsEquiv.Enabled = this.menuOptionsEquiv.DropDownItems.Count > 0;
 
             // Handle autoselect as well
-            this.menuOptionsSelect.Enabled = (sfree != null);
+            this.menuOptionsSelect.Enabled = (sChordCorrect != null);
             // The Tag holds the name found at the last menu opening, which ApplyAutoSelectChord
             // applies later.
-            this.menuOptionsSelect.Tag = sfree;
-            this.menuOptionsSelect.Text = (this.menuOptionsSelect.Enabled ? string.Format("{0}{1}", this.sTitleAutoSelect, sfree) : this.sTitleAutoSelect);
+            this.menuOptionsSelect.Tag = sChordCorrect;
+            this.menuOptionsSelect.Text = (this.menuOptionsSelect.Enabled ? string.Format("{0}{1}", this.sTitleAutoSelect, sChordCorrect) : this.sTitleAutoSelect);
         }
 
         /// <summary>

@@ -55,20 +55,20 @@ namespace ChordEdit
     /// </summary>
     private List<ChordFramesCollection> GetOtherFramesCollection( List<ChordFramesCollection> cfColl = null )
     {
-      Dictionary<string, FrameID> dictFretUsed = new Dictionary<string, FrameID>();
+      Dictionary<string, FrameID> dictFramesUsed = new Dictionary<string, FrameID>();
       if( cfColl != null )
       {
-        foreach( ChordFramesCollection cfrx in cfColl )
+        foreach( ChordFramesCollection cfc in cfColl )
         {
           // Dictionary.Add throws if the same FileName appears in two collections.
-          foreach( FrameID fridx in cfrx.Frames )
-            dictFretUsed.Add( fridx.FileName, fridx );
+          foreach( FrameID frid in cfc.Frames )
+            dictFramesUsed.Add( frid.FileName, frid );
         }
       }
       Dictionary<string, ChordFramesCollection> dictCollection = new Dictionary<string, ChordFramesCollection>();
       foreach( FrameID frid in CurrentConfiguration.Frames.Values )
       {
-        if( ! dictFretUsed.ContainsKey( frid.FileName ) )
+        if( ! dictFramesUsed.ContainsKey( frid.FileName ) )
         {
           ChordFramesCollection cfcReal = null;
           string sChordType;
@@ -591,17 +591,17 @@ namespace ChordEdit
         string sPaste = rgPaste.AsString( bOutputWords );
         // The start is captured before Paste, because Paste moves SelectionStart to the end of the
         // inserted text.
-        int ept = tbxLyrics.SelectionStart;
+        int idxPasteStart = tbxLyrics.SelectionStart;
         tbxLyrics.Paste( sPaste );
         // The "|)" marker sets where the caret ends up after the paste. For a Void group, "(|)"
-        // pasted at 10 gives iv 1, so the caret sits at 11, between "(" and "|". For other types
+        // pasted at 10 gives idxMarker 1, so the caret sits at 11, between "(" and "|". For other types
         // it lands one further on, just after the "|".
-        int iv = sPaste.IndexOf( "|)" );
-        if( iv >= 0 )
+        int idxMarker = sPaste.IndexOf( "|)" );
+        if( idxMarker >= 0 )
         {
           tbxLyrics.SelectionLength = 0;
-          int dfv = edgrp.Type == EditGroup.EType.Void ? 0 : 1;
-          tbxLyrics.SelectionStart = ept + iv + dfv;
+          int iCaretOffset = edgrp.Type == EditGroup.EType.Void ? 0 : 1;
+          tbxLyrics.SelectionStart = idxPasteStart + idxMarker + iCaretOffset;
         }
       }
     }

@@ -152,7 +152,7 @@ public partial class FormEdit : Form
 	
 	void HandleActivation (bool bCheckRenderReady = true)
 	{
-		bool bCP = ChordEdit.HasConfiguration();
+		bool bHaveConfig = ChordEdit.HasConfiguration();
 		if (bCheckRenderReady)
 			CheckRenderReady();
 		cbxKeyRender.Enabled = (GetKeyHolder (cbxKeyOrig).Key != ENoteKey.Unknown);
@@ -175,7 +175,7 @@ public partial class FormEdit : Form
 		this.menuOptionsTestFunction.Visible = ChordEdit.IsTestingMode;
 		this.menuFileImport.Visible =  ChordEdit.IsTestingMode;
 		// The frames options are only synced when a configuration exists.
-		if (bCP)
+		if (bHaveConfig)
 		{
 			mnuOptionsFramesAlways.Checked = CurrentConfiguration.FramesUsage == EFramesUsage.Always;
 			mnuOptionsFramesNever.Checked = CurrentConfiguration.FramesUsage == EFramesUsage.Never;

@@ -88,14 +88,14 @@ namespace ChordEdit
 		private void HandleActivation()
 		{
 			string sOkeDoke = butnOK.Text;
-			string sCanceole = butnCancel.Text;
+			string sCancelText = butnCancel.Text;
 			bool bOkEnabled = butnOK.Enabled;
 			bool bCancelEnabled = butnCancel.Enabled;
 
 			switch( CurrentState )
 			{
 				case EState.Running:
-					sCanceole = "Stop";
+					sCancelText = "Stop";
 					bOkEnabled = false;
 					bCancelEnabled = true;
 					break;
@@ -103,31 +103,31 @@ namespace ChordEdit
 				case EState.Canceled:
 					bOkEnabled = false;
 					bCancelEnabled = false;
-					sCanceole = "Cancel";
+					sCancelText = "Cancel";
 					break;
 
 				case EState.Complete:
 					bOkEnabled = false;
 					bCancelEnabled = true;
-					sCanceole = "Close";
+					sCancelText = "Close";
 					break;
 
 				case EState.Loaded:
 					bOkEnabled = true;
 					bCancelEnabled = true;
-					sCanceole = "Cancel";
+					sCancelText = "Cancel";
 					break;
 
 				case EState.CancelationPending:
 					bOkEnabled = bCancelEnabled = false;
-					sCanceole = "Cancel";
+					sCancelText = "Cancel";
 					break;
 			}
 
 			butnOK.Enabled = bOkEnabled;
 			butnOK.Text = sOkeDoke;
 			butnCancel.Enabled = bCancelEnabled;
-			butnCancel.Text = sCanceole;
+			butnCancel.Text = sCancelText;
 
 			// Now take care of the stuff the user can mess around with.
 			cFiddle++;

@@ -200,9 +200,9 @@ namespace ChordEdit
 			// Gives the zero-based position in ascending value order, or -1 when nothing matches.
 			foreach (ERomanKey ek in System.Enum.GetValues(typeof(ERomanKey)))
 			{
-				string sZZ = ek.ToString();
+				string sName = ek.ToString();
 
-				if (string.Compare(sZZ, sNote, true) == 0)
+				if (string.Compare(sName, sNote, true) == 0)
 				{
 					return (i);
 				}

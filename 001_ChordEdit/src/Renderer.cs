@@ -72,9 +72,9 @@ namespace ChordEdit
 		{
 			string sfnStyleSrc = this.Configuration.StyleSheet;
 			string sfn = Path.GetFileName(sfnStyleSrc);
-			string sacpuFolder = Configuration.PreviewFolder;
+			string sPreviewFolder = Configuration.PreviewFolder;
 
-			string sfnStyleDst = Path.Combine(sacpuFolder, sfn);
+			string sfnStyleDst = Path.Combine(sPreviewFolder, sfn);
 
 			if (File.Exists(sfnStyleDst)) {
 				File.Delete(sfnStyleDst);
@@ -176,14 +176,14 @@ namespace ChordEdit
 			stkIfDepth.Push(true);
 			foreach (string sLine in lstTemplate) {
 				bool bEchoTemplate = stkIfDepth.Peek();
-				string sFuze = sLine.Trim(' ');
-				if (sFuze.Length == 0) {
+				string sTrimmed = sLine.Trim(' ');
+				if (sTrimmed.Length == 0) {
 					continue;
 				}
 
-				if (sFuze[0] == chPragma) {
-					sFuze = sFuze.Substring(1);
-					string[] aToks = sFuze.Split(' ');
+				if (sTrimmed[0] == chPragma) {
+					sTrimmed = sTrimmed.Substring(1);
+					string[] aToks = sTrimmed.Split(' ');
 					if (aToks.Length < 1) {
 						continue;
 					}
@@ -202,13 +202,13 @@ namespace ChordEdit
 				else if (bEchoTemplate) {
 					sbld.Length = 0;
 					bool bCollectingProp = false;
-					for (int n = 0; n < sFuze.Length; n++) {
-						char ch = sFuze[n];
+					for (int n = 0; n < sTrimmed.Length; n++) {
+						char ch = sTrimmed[n];
 						bool bConsumeChar = false;
 						if (ch == chOpen) {
 							// An open character starts a name only when it comes before a letter
 							// or digit; otherwise it is copied. A second open restarts the name.
-							if (n < sFuze.Length - 1 && Char.IsLetterOrDigit(sFuze[n + 1])) {
+							if (n < sTrimmed.Length - 1 && Char.IsLetterOrDigit(sTrimmed[n + 1])) {
 								sbld.Length = 0;
 								bCollectingProp = true;
 								bConsumeChar = true;

@@ -970,7 +970,7 @@ namespace ChordEdit
             FrettedChord gchdBare = this.adapter.GetChord();
             Chord ch = gchdBare.GetChord;
             List<string> lSingles = ch.NoteNames(this.eChromatic);
-            List<ChordItem> liiIntwitter = new List<ChordItem>();
+            List<ChordItem> liiPlayable = new List<ChordItem>();
             List<ChordItem> liiBlocked = new List<ChordItem>();
             // Candidates are analysed only when the chord has at least three note names. With
             // fewer notes the list is left empty and the title is cleared below.
@@ -993,7 +993,7 @@ namespace ChordEdit
                     if (ciAdd.Quality == FrettedChord.QualityUnplayable)
                         liiBlocked.Add(ciAdd);
                     else
-                        liiIntwitter.Add(ciAdd);
+                        liiPlayable.Add(ciAdd);
                     this.lbxChoices.Items.Add(ciAdd);
                 }
             }
@@ -1004,7 +1004,7 @@ namespace ChordEdit
             // blocked items can't be played - so list them after the playable ones
             int iToShow = -1;
             int iIdxStart = 0;
-            foreach (ChordItem ci in liiIntwitter)
+            foreach (ChordItem ci in liiPlayable)
             {
                 this.lbxChoices.Items.Add(ci);
                 if ((this.sChordCurrent == ci.Name) && (iToShow < 0))
@@ -1076,9 +1076,9 @@ namespace ChordEdit
             // panel stays filled.
             if (lbxChoices.Visible == false)
             {
-                int iWw = (lbxChoices.Width) ;
+                int iWidth = (lbxChoices.Width) ;
                 lbxChoices.Width = 0;
-                lblInfo.Width += iWw;
+                lblInfo.Width += iWidth;
             }
             if ((this.Mode == EMode.CreateFind) && (this.Tipper != null))
                 this.Tipper.SetToolTip(this.lbxChoices, null);

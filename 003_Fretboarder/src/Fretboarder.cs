@@ -1372,19 +1372,19 @@ namespace Fretboarder
          RectangleF rfNeck = ComputeNeckRectangle();
 
          // the length of a "side" of a square box
-         float lisa = (rfNeck.Width < rfNeck.Height ? rfNeck.Width : rfNeck.Height);
+         float fSide = (rfNeck.Width < rfNeck.Height ? rfNeck.Width : rfNeck.Height);
 
          // returns the area of that square box.
-         return lisa*lisa;
+         return fSide*fSide;
       }
 
       private float GetControlAreaNew()
       {
          // the length of a "side" of a square box
-         float lisa = (this.Width < this.Height ? (float)this.Width : (float)this.Height);
+         float fSide = (this.Width < this.Height ? (float)this.Width : (float)this.Height);
 
          // returns the area of that square box.
-         return lisa*lisa;
+         return fSide*fSide;
       }
 
       private float GetControlAreaOld()

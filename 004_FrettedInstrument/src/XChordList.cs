@@ -435,10 +435,10 @@ namespace FrettedInstrument
             return XChordList.Convert(this);
         }
 
-        public static List<FrettedChord> Convert(List<XFrettedChord> lsgxgchd)
+        public static List<FrettedChord> Convert(List<XFrettedChord> lstxchd)
         {
             List<FrettedChord> lgchd = new List<FrettedChord>();
-            foreach (XFrettedChord xchd in lsgxgchd)
+            foreach (XFrettedChord xchd in lstxchd)
             {
                 lgchd.Add(xchd.GetChord());
             }

@@ -373,7 +373,7 @@ namespace ZenraTra.Forms
 		}
 		private bool PasswordHashMatches(TextBox tbx)
 		{
-			string promptedPassword;
+			string sPromptedHash;
 			bool bok = IsLengthOK(tbx.Text);
 			if (!bok) return false;
 
@@ -381,10 +381,10 @@ namespace ZenraTra.Forms
 			// When stored hashes are ignored, any entry long enough counts as a match.
 			if (!bok)	// there may not be any stored hashes...
 				return true;
-			promptedPassword = HashPassword(tbx.Text, HashType);
+			sPromptedHash = HashPassword(tbx.Text, HashType);
 
 			// isOklength and hash matches stored hash.
-			return (promptedPassword == StoredPasswordHash);
+			return (sPromptedHash == StoredPasswordHash);
 		}
 
 		private bool HavePasswordHash()

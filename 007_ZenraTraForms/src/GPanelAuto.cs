@@ -414,9 +414,9 @@ namespace ZenraTra.Forms
 				for (int iType = 0; iType < 2; iType++)
 				{
 					bool bParent = iType == 0;
-					Dgraph.RelationEnumerator<Dgraph.Vertex, Dgraph.Edge> rlrle = new Dgraph.RelationEnumerator<Dgraph.Vertex, Dgraph.Edge>(dvtx, Dgraph.ERelation.None);
+					Dgraph.RelationEnumerator<Dgraph.Vertex, Dgraph.Edge> enumRelations = new Dgraph.RelationEnumerator<Dgraph.Vertex, Dgraph.Edge>(dvtx, Dgraph.ERelation.None);
 					Dgraph.Edge edg = null;
-					while ((edg = rlrle.GetNextEdge()) != null)
+					while ((edg = enumRelations.GetNextEdge()) != null)
 					{
 						Dgraph.Vertex dvtxParent = edg.Parent;
 						Dgraph.Vertex dvtxChild = edg.Child;
