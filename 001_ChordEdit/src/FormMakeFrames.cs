@@ -87,7 +87,6 @@ namespace ChordEdit
 
 		private void HandleActivation()
 		{
-			string sOkeDoke = butnOK.Text;
 			string sCancelText = butnCancel.Text;
 			bool bOkEnabled = butnOK.Enabled;
 			bool bCancelEnabled = butnCancel.Enabled;
@@ -125,7 +124,6 @@ namespace ChordEdit
 			}
 
 			butnOK.Enabled = bOkEnabled;
-			butnOK.Text = sOkeDoke;
 			butnCancel.Enabled = bCancelEnabled;
 			butnCancel.Text = sCancelText;
 

@@ -43,11 +43,8 @@ namespace ChordEdit
 
 		public static string RomanNoteName(ENoteKey ek)
 		{
-			// The two steps cancel, so this returns the ERomanKey name with the same numeric value
-			// as ek, or null if there is none.
-			int iShift = (int)ek - 1;
-			iShift += 1;
-			return System.Enum.GetName(typeof(ERomanKey), iShift);
+			// The ERomanKey name with the same numeric value as ek, or null if there is none.
+			return System.Enum.GetName(typeof(ERomanKey), (int)ek);
 		}
 
 		/// <summary>

@@ -1056,7 +1056,7 @@ namespace FrettedInstrument
                 int iFret = fchd.FretList[i];
                 if (iFret >= 0)
                 {
-                    int iNoteAbsolute = (int)lstNotesAbsolute[i];
+                    int iNoteAbsolute = lstNotesAbsolute[i];
                     // Overwritten on every played string, so the value kept is the note of the
                     // last played string in list order.
                     nLowest = iNoteAbsolute;
@@ -1166,8 +1166,8 @@ namespace FrettedInstrument
                         {
                             // Only reached when bPrevIsThird is true, which requires a previous
                             // iteration, so iString is at least 1 here.
-                            int nt0 = (int)lstNotesAbsolute[iString - 1];
-                            int nt1 = (int)lstNotesAbsolute[iString];
+                            int nt0 = lstNotesAbsolute[iString - 1];
+                            int nt1 = lstNotesAbsolute[iString];
                             int intReal = nt0 - nt1;
 
                             // Credited only when the pair on adjacent strings is exactly the
@@ -1184,8 +1184,8 @@ namespace FrettedInstrument
                         {
                             if (bIsThird)
                             {
-                                int nt0 = (int)lstNotesAbsolute[iString - 1];
-                                int nt1 = (int)lstNotesAbsolute[iString];
+                                int nt0 = lstNotesAbsolute[iString - 1];
+                                int nt1 = lstNotesAbsolute[iString];
                                 int intReal = nt0 - nt1;
                                 if (intReal == intThirdFifth)
                                 {
@@ -1229,7 +1229,7 @@ namespace FrettedInstrument
                 });
             lstNotes.Sort();
             // Throws if no note is played, since the list is then empty.
-            int nMax = (int)lstNotes[lstNotes.Count - 1];
+            int nMax = lstNotes[lstNotes.Count - 1];
             // A high voice counts as low when it is more than 9 half steps below the top note; for
             // example, with a top note of 64, 54 counts and 55 does not.
             int nMinHigh = nMax - 9;

@@ -433,8 +433,7 @@ namespace ZenraTra.Forms
 					bOk = IsLengthOK(tbxPassword);
 					// A hash match is required only when a usable stored hash exists. Otherwise
 					// any entry of MinimumLength or more enables OK.
-					bool bq = bOk && HavePasswordHash(); // bk = testing for old hash w valid test
-					if (bq)
+					if (bOk && HavePasswordHash())
 					{
 						bOk = bmatch = PasswordHashMatches(tbxPassword);
 					}
@@ -444,11 +443,10 @@ namespace ZenraTra.Forms
 			}
 			// test len and for returned result!
 			this.butnOK.Enabled = bOk;
-			bool bbh = bmatch;
 			// A match sets Password and DialogResult to OK, which closes a modal dialog as soon as
 			// the typed text matches, without a click. bmatch is never set in NewPassword mode, so
 			// that mode always needs the OK button.
-			if (bbh)
+			if (bmatch)
 			{
 				Password = tbxPassword.Text;
 				this.DialogResult = DialogResult.OK;

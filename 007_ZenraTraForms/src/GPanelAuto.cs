@@ -299,9 +299,8 @@ namespace ZenraTra.Forms
 		{
 			List<GNode> lstGnode = Collect<GNode>();
 			List<GNode> lstRemove = new List<GNode>();
-			foreach (GNode gnode in lstGnode)
+			foreach (GNode gn in lstGnode)
 			{
-				GNode gn = gnode;
 				if (gn is GNodeAuto)
 				{
 					GNodeAuto gav = (GNodeAuto)gn;
@@ -314,9 +313,8 @@ namespace ZenraTra.Forms
 					}
 				}
 			}
-			foreach (GNode gnode in lstRemove)
+			foreach (GNode gn in lstRemove)
 			{
-				GNode gn = gnode;
 				Destroy(gn);
 			}
 		}
@@ -399,16 +397,14 @@ namespace ZenraTra.Forms
 			this.Size = Arranger.PanelSize;
 			
 			// Draw basic bubbles for our nodes
-			foreach (Dgraph.Vertex vtx in lstDvtx)
+			foreach (Dgraph.Vertex dvtx in lstDvtx)
 			{
-				Dgraph.Vertex dvtx = vtx;
 				GNode gnd = CreateAndInitializeNode(dvtx, true);
 			}
 			
 			// 'from' & 'to' relations only - no recursion then back
-			foreach (Dgraph.Vertex vtx in lstDvtx)
+			foreach (Dgraph.Vertex dvtx in lstDvtx)
 			{
-				Dgraph.Vertex dvtx = vtx;
 
 				// Iterate twice
 				for (int iType = 0; iType < 2; iType++)

@@ -266,7 +266,7 @@ namespace KeyMusic
             // Clearing the root first keeps the transpose from moving the old root. The new root
             // is then set directly.
             RootNote = null;
-            TransposeRelative((int)(ntRoot.Value));
+            TransposeRelative(ntRoot.Value);
             // Stores the caller's Note object itself, not a copy as the constructors make.
             RootNote = ntRoot;
         }

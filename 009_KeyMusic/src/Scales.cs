@@ -616,8 +616,7 @@ namespace KeyMusic
             }
 
             // The indexer throws if the value is not 1 to 12.
-            string nt = dictSelectedCache[ntNew.Value];
-            return nt;
+            return dictSelectedCache[ntNew.Value];
         }
         
         /// <summary>
