@@ -290,7 +290,7 @@ namespace FrettedInstrument
             iFretLow = Int32.MaxValue;
             // iFretHigh starts at Int32.MinValue, so with no fretted strings (all open or dead)
             // the outputs stay MaxValue and MinValue and the spread is 0.
-            iFretHigh = iBarreUnset;
+            iFretHigh = Int32.MinValue;
             List<int> fretListNoDup = new List<int>();
             int i, iFret;
             for (i = 0; i < StringCount; ++i)

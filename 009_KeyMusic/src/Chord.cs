@@ -170,7 +170,7 @@ namespace KeyMusic
                 // Roman values count from 1. After subtracting 1 the result wraps every 12, so a
                 // value of 13 lands on the same bit as 1.
                 int i = (int)roman - 1;
-                int mod = i % 12;
+                int mod = i % MaxWidthKey;
                 Value |= 1 << mod;
             }
             // The root is always A here, whatever numerals were given, and Type stays null.

@@ -38,7 +38,7 @@ namespace KeyMusic
     public void Shift(int iCount)
     {
       // Shifts across the full 32-bit width, then drops the bits that left the twelve-note range.
-      Shift(iCount, 32);
+      Shift(iCount, MaxWidth);
       Normalize();
     }
 
