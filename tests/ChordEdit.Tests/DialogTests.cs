@@ -145,7 +145,7 @@ namespace ChordEdit.Tests
 			}
 		}
 
-		// Issue 22: each ticked tone is stored as its degree; VII stays 12 and IX folds to II.
+		// Each ticked tone is stored as its degree; VII stays 12 and IX folds to II.
 		[Fact]
 		public void TonesTickedInChordTypesAreStoredAsTheirDegrees()
 		{

@@ -64,7 +64,7 @@ namespace ChordEdit.Tests
 			}
 		}
 
-		// Issue 22: a tuning note is named in the chosen spelling, never "?".
+		// A tuning note is named in the chosen spelling, never "?".
 		[Fact]
 		public void OpenStringsAreNamedInTheChosenSpelling()
 		{
@@ -78,7 +78,7 @@ namespace ChordEdit.Tests
 			Assert.EndsWith("[D A F# D A D]", fb.Description);
 		}
 
-		// Issue 23: the bar of x13331 (string 1 high E, barre on fret 1) spans strings 1 to 5, from
+		// The bar of x13331 (string 1 high E, barre on fret 1) spans strings 1 to 5, from
 		// dot to dot, in horizontal layout (string 1 at the top) as in vertical layout.
 		[Fact]
 		public void PartialBarreCoversTheStringsOfItsDotsInBothLayouts()
@@ -117,7 +117,7 @@ namespace ChordEdit.Tests
 			Assert.StartsWith(@"{\rtf", sRtf);
 		}
 
-		// Issue 5: the designers of FormFrames, FormFramesInventory and UCChord read their .resources;
+		// The designers of FormFrames, FormFramesInventory and UCChord read their .resources;
 		// a missing one throws MissingManifestResourceException when the program creates the form.
 		[Fact]
 		public void FramesFormsAndChordTabsAreCreatedWithoutMissingResources()

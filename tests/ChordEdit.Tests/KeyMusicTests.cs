@@ -43,7 +43,7 @@ namespace ChordEdit.Tests
 			Assert.Equal("F#", Scales.DictKeyInfoName["F#"].Name);
 		}
 
-		// Issue 22: F is F in the sharp table (Chord Helper, Sharped naming, Transpose into A);
+		// F is F in the sharp table (Chord Helper, Sharped naming, Transpose into A);
 		// E# is only an override, for keys such as F#.
 		[Fact]
 		public void SharpNamesCallFAnFAndKeepEsharpForTheKeysThatUseIt()
@@ -55,7 +55,7 @@ namespace ChordEdit.Tests
 			Assert.Equal(9, Scales.NamedNote("E#").Value);
 		}
 
-		// Issue 22: the analysis walks the types in force, and a type with no fifth scores alike on
+		// The analysis walks the types in force, and a type with no fifth scores alike on
 		// every root.
 		[Fact]
 		public void AnalysisFindsUserTypesAndScoresAShapeAlikeOnEveryRoot()

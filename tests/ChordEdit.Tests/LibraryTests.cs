@@ -62,7 +62,7 @@ namespace ChordEdit.Tests
 			}
 		}
 
-		// Issue 23: a library generated for an instrument other than Guitar Standard names that
+		// A library generated for an instrument other than Guitar Standard names that
 		// instrument, so the chord browser takes it.
 		[Fact]
 		public void GeneratedMasterLibraryNamesItsInstrument()
@@ -76,7 +76,7 @@ namespace ChordEdit.Tests
 			}
 		}
 
-		// Issue 14: the User tab is the editable user library. Its chord shows when the tab is first
+		// The User tab is the editable user library. Its chord shows when the tab is first
 		// chosen, the toolbar's delete removes it, and Save User writes the library without it.
 		[Fact]
 		public void ChordDeletedOnTheUserTabLeavesTheUserLibrary()
@@ -119,7 +119,7 @@ namespace ChordEdit.Tests
 			}
 		}
 
-		// Issue 23: each number in a chord's line counts what its label says.
+		// Each number in a chord's line counts what its label says.
 		[Fact]
 		public void ChordLineCountsFrettedOpenAndDeadStrings()
 		{
@@ -142,7 +142,7 @@ namespace ChordEdit.Tests
 			}
 		}
 
-		// Issue 23: with no sort stored, the browser opens sorted by dead strings, then quality.
+		// With no sort stored, the browser opens sorted by dead strings, then quality.
 		[Fact]
 		public void ChordBrowserFirstOpensWithTheDefaultSort()
 		{
@@ -158,7 +158,7 @@ namespace ChordEdit.Tests
 			}
 		}
 
-		// Issue 23: after Adjust Quality > OK the reassessed master carries the stamp of the
+		// After Adjust Quality > OK the reassessed master carries the stamp of the
 		// parameters it was scored with, in the browser and once saved, so no mismatch warning shows.
 		[Fact]
 		public void ReassessedMasterLibraryCarriesTheCurrentParameterStamp()

@@ -332,7 +332,7 @@ namespace ChordEdit.Tests
 			}
 		}
 
-		// Issue 15: a song that fails to open leaves the editor marking edits as changes.
+		// A song that fails to open leaves the editor marking edits as changes.
 		[Fact]
 		public void EditAfterAFailedOpenMarksTheSongChanged()
 		{
@@ -356,7 +356,7 @@ namespace ChordEdit.Tests
 			}
 		}
 
-		// Issue 21: a Transpose that fails leaves the editor marking edits as changes.
+		// A Transpose that fails leaves the editor marking edits as changes.
 		[Fact]
 		public void EditAfterAFailedTransposeMarksTheSongChanged()
 		{

@@ -32,7 +32,7 @@ namespace ChordEdit.Tests
 			}
 		}
 
-		// Issue 23: the title names the dialog's mode before the file name.
+		// The title names the dialog's mode before the file name.
 		[Fact]
 		public void TitleShowsTheModeBeforeTheFileName()
 		{
