@@ -458,9 +458,9 @@ namespace ChordEdit {
     /// The shipped master library lives beside the executable under ChordLibraries, named by
     /// instrument GUID with the .xchd extension.
     /// </summary>
-    public string GetDefaultMasterChordLibraryFileName() {
+    public string GetDefaultMasterChordLibraryFileName(Instrument instr) {
       string sPathBase = Path.Combine(RootDirectory, Configurator.ChordLibrariesFolder);
-      string sGUID = this.CurrentInstrument.Identity.ToString();
+      string sGUID = instr.Identity.ToString();
       string sFileName = string.Format("{0}.xchd", sGUID);
       return Path.Combine(sPathBase, sFileName);
     }
@@ -566,7 +566,7 @@ namespace ChordEdit {
       }
       string sPathMasterLibrary = Path.GetFullPath(Path.Combine(sFolderLibrary, Configurator.MasterChordLibraryName));
       if (!File.Exists(sPathMasterLibrary)) {
-        string sPathMasterDefault = Path.Combine(Path.Combine(RootDirectory, Configurator.ChordLibrariesFolder), string.Format("{0}.xchd", instr.Identity.ToString()));
+        string sPathMasterDefault = this.GetDefaultMasterChordLibraryFileName(instr);
         if (File.Exists(sPathMasterDefault)) {
           File.Copy(sPathMasterDefault, sPathMasterLibrary);
         }
