@@ -190,7 +190,7 @@ namespace ChordEdit
             }
 
 
-            for (int i = 1; i < int.MaxValue; i++)
+            for (int i = 1; ; i++)
             {
                 StringBuilder sb = new StringBuilder(sBase);
                 if(!sb.ToString().Contains("!"))
@@ -206,9 +206,6 @@ namespace ChordEdit
                     return sTestName; 
                 }
             }
-
-            sChordName = string.Format("{0}-9", sBase); 
-            return FrameFilePath(sChordName); 
         }
 
         /// <summary>
