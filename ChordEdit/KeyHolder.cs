@@ -366,8 +366,8 @@ namespace ChordEdit
             }
             else
             {
-                int iModulo = 1 + (((iShift % 12) + 12) % 12);
-                ERomanKey erom = (ERomanKey)iModulo;
+                // Transpose wraps negative shifts too; from RomanTemp (value 1) it gives the numeral.
+                ERomanKey erom = (ERomanKey)Transpose(RomanTemp, iShift);
 
                 return(erom.ToString());
             }
