@@ -57,20 +57,8 @@ namespace ZenraTra.Forms
 		{
 			if( disposing )
 			{
-				if (gndParent != null) 
-				{
-					gndParent.Move -= new System.EventHandler(OnParentMove);
-					gndParent.Resize -= new System.EventHandler(OnParentResize);
-					gndParent.OnShapeChange -= new GNode.OnShapeChangeDelegate(OnParentShapeChange);
-					gndParent.VisibleChanged -= new EventHandler(OnParentVisiblityChanged);
-				}
-				if (gndChild != null) 
-				{
-					gndChild.Move -= new System.EventHandler(OnChildMove);
-					gndChild.Resize -= new System.EventHandler(OnChildResize);
-					gndChild.OnShapeChange -= new GNode.OnShapeChangeDelegate(OnChildShapeChange);
-					gndChild.VisibleChanged -= new EventHandler(OnChildVisibilityChanged);
-				}
+				DetachParent();
+				DetachChild();
 				if( components != null )
 				{
 					components.Dispose();
@@ -392,13 +380,7 @@ namespace ZenraTra.Forms
 			if (gnd == gndParent) return;
 			// Handlers are removed from the old node before attaching to the new one. The equality
 			// check above keeps the same node from being subscribed twice.
-			if (gndParent != null) 
-			{
-				gndParent.Move -= new System.EventHandler(OnParentMove);
-				gndParent.Resize -= new System.EventHandler(OnParentResize);
-				gndParent.OnShapeChange -= new GNode.OnShapeChangeDelegate(OnParentShapeChange);
-				gndParent.VisibleChanged -= new EventHandler(OnParentVisiblityChanged);
-			}
+			DetachParent();
 			gndParent = gnd;
 			if (gndParent != null) 
 			{
@@ -413,13 +395,7 @@ namespace ZenraTra.Forms
 		protected void ChildChange(GNode gnd)
 		{	  
 			if (gnd == gndChild) return;
-			if (gndChild != null) 
-			{
-				gndChild.Move -= new System.EventHandler(OnChildMove);
-				gndChild.Resize -= new System.EventHandler(OnChildResize);
-				gndChild.OnShapeChange -= new GNode.OnShapeChangeDelegate(OnChildShapeChange);
-				gndChild.VisibleChanged -= new EventHandler(OnChildVisibilityChanged);
-			}
+			DetachChild();
 			gndChild = gnd;
 			if (gndChild != null) 
 			{
@@ -431,6 +407,30 @@ namespace ZenraTra.Forms
 			ParentChildChange(ECalcReason.ChildChange);
 		}
 		
+		// Removes this arc's handlers from its parent node, if it has one.
+		private void DetachParent()
+		{
+			if (gndParent != null) 
+			{
+				gndParent.Move -= new System.EventHandler(OnParentMove);
+				gndParent.Resize -= new System.EventHandler(OnParentResize);
+				gndParent.OnShapeChange -= new GNode.OnShapeChangeDelegate(OnParentShapeChange);
+				gndParent.VisibleChanged -= new EventHandler(OnParentVisiblityChanged);
+			}
+		}
+
+		// Removes this arc's handlers from its child node, if it has one.
+		private void DetachChild()
+		{
+			if (gndChild != null) 
+			{
+				gndChild.Move -= new System.EventHandler(OnChildMove);
+				gndChild.Resize -= new System.EventHandler(OnChildResize);
+				gndChild.OnShapeChange -= new GNode.OnShapeChangeDelegate(OnChildShapeChange);
+				gndChild.VisibleChanged -= new EventHandler(OnChildVisibilityChanged);
+			}
+		}
+
 		protected void HandleFollowVisibility()
 		{
 			bool bVisible = RelationsVisible || !FollowVisibility;
