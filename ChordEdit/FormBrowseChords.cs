@@ -1315,7 +1315,7 @@ namespace ChordEdit
                         {
                                 // The file is there but did not load, as the message said. An
                                 // empty library stands in, and the file is kept until a save.
-                                xchdbUser = new XChordDatabase { IsMaster = false, InstrumentGuid = CurrentInstrument.Identity };
+                                CreateNewUserLibrary(false);
                         }
                         else
                         {
@@ -1339,7 +1339,7 @@ namespace ChordEdit
 
                         return UserDatabase != null;
                 }
-                void CreateNewUserLibrary()
+                void CreateNewUserLibrary(bool bSave = true)
                 {
                         xchdbUser = new XChordDatabase();
                         xchdbUser.IsMaster = false;
@@ -1347,7 +1347,8 @@ namespace ChordEdit
                         var inst = ChordEdit.CurrentConfiguration.CurrentInstrument;
 
                         xchdbUser.InstrumentGuid = inst.Identity;
-                        xchdbUser.Save(LibraryFileName(false), true);
+                        if (bSave)
+                                xchdbUser.Save(LibraryFileName(false), true);
                 }
 
                 void HandleClearUserLibrary()
