@@ -53,6 +53,8 @@ namespace ChordEdit
 				// A type counts as new, and so editable and deletable, when it has no default of
 				// the same name or differs from that default.
 				item.IsNew = ctDefault == null || !ctDefault.EquivalentTo(item.Type, true);
+				// Such a type was loaded as saved, and so was edited before that save.
+				item.IsAltered = item.IsNew;
 			}
 		}
 
@@ -318,7 +320,7 @@ namespace ChordEdit
 			{
 				msg = "Chord type does not parse";
 			}
-			else if (ChordAnalyzer.DictChordTypes.ContainsKey(sNewType))
+			else if (ChordAnalyzer.DictChordTypes.ContainsKey(sNewType) || ChordTypeItemList.Exists(x => x.Type.TypeName == sNewType))
 			{
 				msg = "Chord type already exists";
 			}

@@ -253,6 +253,8 @@ namespace ChordEdit
             }
             else if (ch == chGroupOpen)
             {
+               if (bGroupStarted)
+                  sbldTransposed.Append(sbldGroup.ToString());
                bGroupStarted = true;
                sbldGroup.Length = 0;
                sbldGroup.Append(ch);
@@ -299,6 +301,9 @@ namespace ChordEdit
             }
          }
 
+         // An opener with no closer is kept as it stands.
+         if (bGroupStarted)
+            sbldTransposed.Append(sbldGroup.ToString());
          return sbldTransposed.ToString();
       }
 
@@ -564,7 +569,7 @@ namespace ChordEdit
 
             if (bMeta || (ch == chMeta))
             {
-               if (!bMeta)
+               if (bMeta)
                   sbld.Append(ch);
                bMeta = !bMeta;
                continue;

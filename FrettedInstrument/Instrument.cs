@@ -288,9 +288,9 @@ namespace FrettedInstrument
             // Handle removal
             foreach (KeyValuePair<Guid, Instrument> kvp in Instrument.dictInstruments)
             {
-                // Runs before built-ins are restored, so it judges only against the loaded entries
-                // plus the default.
-                if (!dictNew.ContainsKey(kvp.Key) && (ntfy != null)) { ntfy(kvp.Value, ENotify.RemovingInstrument); }
+                // Runs before built-ins are restored, so a built-in is left out here: it is put back
+                // below and keeps what it has.
+                if (!dictNew.ContainsKey(kvp.Key) && !Instrument.GetDefaultInstruments().ContainsKey(kvp.Key) && (ntfy != null)) { ntfy(kvp.Value, ENotify.RemovingInstrument); }
             }
 
             // Periodically during development, new instruments get added,

@@ -685,8 +685,8 @@ namespace KeyMusic
             }
 
             // A working copy whose notes are shifted by one semitone per pass. Its root label
-            // starts at A and steps by -2 each pass, and the loop stops when that value comes back
-            // to 1.
+            // starts at A and steps by -1 each pass (+1 with the notes, then -2), and the loop
+            // stops when that value comes back to 1, after twelve passes.
             Chord ch0 = new Chord(ch);
             ch0.RootNote = new Note(EKeyNote.A);
             ch0.Type = null;

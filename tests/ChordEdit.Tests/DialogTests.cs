@@ -100,6 +100,15 @@ namespace ChordEdit.Tests
 			Instrument instr = cfg.Instruments.Values.Single(i => i.Name == "Bouzouki");
 			Assert.Equal(new[] { 62, 57, 50, 43 }, instr.Tuning);
 			Assert.True(Directory.Exists(cfg.GetInstrumentSubFolderName(instr, Configurator.EInstrumentFolder.Frames)));
+
+			// A list that lacks a built-in gets it back, and its folder stays.
+			Instrument instrBuiltIn = Instrument.Find("Guitar", "DADGAD");
+			string sFolder = Directory.CreateDirectory(cfg.GetInstrumentSubFolderName(instrBuiltIn, Configurator.EInstrumentFolder.Frames)).FullName;
+			InstrumentDictionary dict = Instrument.CloneDictionary();
+			dict.Remove(instrBuiltIn.Identity);
+			cfg.UpdateInstrumentDictionary(dict, true);
+			Assert.Contains(instrBuiltIn.Identity, cfg.Instruments.Keys);
+			Assert.True(Directory.Exists(sFolder));
 		}
 
 		static string Render(string sLyrics)
@@ -145,23 +154,59 @@ namespace ChordEdit.Tests
 			}
 		}
 
+		static void AddChordType(FormChordTypes form, string sName, params int[] aItems)
+		{
+			Type(form, "tbxNameNew", sName);
+			MainWindowSession.MenuItems(form.MainMenuStrip.Items).Single(mnu => mnu.Name == "menuEditAdd").PerformClick();
+			foreach (int iItem in aItems)
+			{
+				Find<CheckedListBox>(form, "ckbxTypeTones").SetItemChecked(iItem, true);
+				Application.DoEvents();
+			}
+		}
+
 		// Each ticked tone is stored as its degree; VII stays 12 and IX folds to II.
 		[Fact]
 		public void TonesTickedInChordTypesAreStoredAsTheirDegrees()
 		{
-			using (FormChordTypes form = new FormChordTypes(Config()))
+			using (var session = new MainWindowSession())
 			{
-				form.Show();
-				Type(form, "tbxNameNew", "Maj9sus4");
-				MainWindowSession.MenuItems(form.MainMenuStrip.Items).Single(mnu => mnu.Name == "menuEditAdd").PerformClick();
-				CheckedListBox ckbxTones = Find<CheckedListBox>(form, "ckbxTypeTones");
-				foreach (int iItem in new[] { 11, 14 })
+				// The warnings before a save are answered Yes.
+				session.Answer = f =>
 				{
-					ckbxTones.SetItemChecked(iItem, true);
-					Application.DoEvents();
+					if (f.Text != "Save Chord Types Warnings")
+						return f is FormChordTypes;
+					f.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick();
+					return true;
+				};
+				try
+				{
+					using (FormChordTypes form = new FormChordTypes(Config()))
+					{
+						form.Show();
+						AddChordType(form, "Maj9sus4", 11, 14);
+						ListBox lbxTypes = Find<ListBox>(form, "lbxChordTypes");
+						var ti = (FormChordTypes.TypeItem)lbxTypes.SelectedItem;
+						Assert.Equal(new[] { ERoman.I, ERoman.III, ERoman.V, ERoman.VII, ERoman.II }, ti.Type.Tones);
+						// A name in the list, saved or not, is not added twice.
+						AddChordType(form, "Maj9sus4");
+						Assert.Single(lbxTypes.Items.Cast<FormChordTypes.TypeItem>(), t => t.Type.TypeName == "Maj9sus4");
+						MainWindowSession.MenuItems(form.MainMenuStrip.Items).Single(mnu => mnu.Name == "menuFileSave").PerformClick();
+					}
+					// Reopened over the saved types, another new type saves beside them.
+					using (FormChordTypes form = new FormChordTypes(Config()))
+					{
+						form.Show();
+						AddChordType(form, "m9sus4", 11);
+						MainWindowSession.MenuItems(form.MainMenuStrip.Items).Single(mnu => mnu.Name == "menuFileSave").PerformClick();
+					}
+					Assert.True(ChordAnalyzer.DictChordTypes.ContainsKey("m9sus4"));
+					Assert.Equal(new[] { "" }, session.Dialogs);
 				}
-				var ti = (FormChordTypes.TypeItem)Find<ListBox>(form, "lbxChordTypes").SelectedItem;
-				Assert.Equal(new[] { ERoman.I, ERoman.III, ERoman.V, ERoman.VII, ERoman.II }, ti.Type.Tones);
+				finally
+				{
+					ChordAnalyzer.ResetDefaultChordTypes();
+				}
 			}
 		}
 

@@ -232,9 +232,10 @@ namespace ChordEdit.Tests
 		{
 			using (var session = new MainWindowSession())
 			{
-				session.Start(session.WriteSong("Markers.chl", "[keywritten:G]\n[keyplayed:A]\n(G|one) ($mine|hello) (breath) (beat) (measure)\n"));
+				session.Start(session.WriteSong("Markers.chl", "[keywritten:G]\n[keyplayed:A]\n(G|one) ($mine|hello) (breath) (beat) (measure)\n(oh (G|two) (D\n"));
 				session.Click("mnuEditTranspose");
-				Assert.Equal("(A|one) ($mine|hello) (breath) (beat) (measure)", Lines(session.Control<TextBox>("tbxLyrics").Text));
+				// An opener with no closer stays, with all that follows it.
+				Assert.Equal("(A|one) ($mine|hello) (breath) (beat) (measure)\n(oh (A|two) (D", Lines(session.Control<TextBox>("tbxLyrics").Text));
 				Assert.Empty(session.Dialogs);
 			}
 		}
@@ -265,6 +266,10 @@ namespace ChordEdit.Tests
 				tbxLyrics.Text = "a %m";
 				session.Click("mnuEditExpand");
 				Assert.Equal("a Y", tbxLyrics.Text);
+				// The escape mark keeps the character after it as typed.
+				tbxLyrics.Text = "a \\%m";
+				session.Click("mnuEditExpand");
+				Assert.Equal("a %m", tbxLyrics.Text);
 				Assert.Empty(session.Dialogs);
 			}
 		}
