@@ -285,12 +285,14 @@ namespace FrettedInstrument
                 dictNew.Add(it.Identity, it);
             }
 
+            InstrumentDictionary dictBuiltIn = Instrument.GetDefaultInstruments();
+
             // Handle removal
             foreach (KeyValuePair<Guid, Instrument> kvp in Instrument.dictInstruments)
             {
                 // Runs before built-ins are restored, so a built-in is left out here: it is put back
                 // below and keeps what it has.
-                if (!dictNew.ContainsKey(kvp.Key) && !Instrument.GetDefaultInstruments().ContainsKey(kvp.Key) && (ntfy != null)) { ntfy(kvp.Value, ENotify.RemovingInstrument); }
+                if (!dictNew.ContainsKey(kvp.Key) && !dictBuiltIn.ContainsKey(kvp.Key) && (ntfy != null)) { ntfy(kvp.Value, ENotify.RemovingInstrument); }
             }
 
             // Periodically during development, new instruments get added,
@@ -298,8 +300,6 @@ namespace FrettedInstrument
             // detect missing built-in instruments and, if need be, update
             // teh user's instrument file.
             //-------------------------------------------------------------
-            InstrumentDictionary dictBuiltIn = Instrument.GetDefaultInstruments();
-
             foreach (Instrument it in dictBuiltIn.Values) 
             {
                 if (it.BuiltIn && !dictNew.ContainsKey(it.Identity))
